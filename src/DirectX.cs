@@ -287,6 +287,103 @@ namespace renvinix
 			rate = Convert.ToDouble(out_size) / Convert.ToDouble(in_size);
 		}
 
+		// キーコード（flg_keys の添字）
+		public enum MyKey { ENT = 13, SHIFT = 16, ESC = 27, SPACE = 32, PgUp = 33, PgDn = 34, LEFT_ARROW = 37, UP_ARROW = 38, RIGHT_ARROW = 39, DOWN_ARROW = 40 }
+
+		//----------------------------------------------
+		// フォント作成（添字がピクセルの高さ、0 は既定の大きさ）
+		//----------------------------------------------
+		public void CreateFont()
+		{
+			font = new Font[100];
+			font_goth = new Font[100];
+			font_dsc = new FontDescription[100];
+			for (int i = 0; i < font.Length; i++)
+			{
+				font_dsc[i].Height = i == 0 ? int_font_size : i;
+				font_dsc[i].CharSet = CharacterSet.ShiftJIS;
+				font_dsc[i].FaceName = "MS Mincho";
+				font[i] = new Font(device_3d, font_dsc[i]);
+				FontDescription goth = font_dsc[i];
+				goth.FaceName = "MS Gothic";
+				font_goth[i] = new Font(device_3d, goth);
+			}
+		}
+
+		//----------------------------------------------
+		// 画像読込（sys / cha / bgi）：0 = 成功、-1 = 失敗
+		//----------------------------------------------
+		public int LoadImageFile(bool debug, int num, string type, string file, out int w, out int h)
+		{
+			w = 0;
+			h = 0;
+			string dir = type == "sys" ? "sys03" : type == "cha" ? "sys02" : "sys01";
+			string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location) + "/objects/sys00/" + dir + "/" + file;
+			Texture tex;
+			try
+			{
+				using (System.IO.FileStream fs = System.IO.File.OpenRead(path))
+				{
+					using (System.Drawing.Image img = System.Drawing.Image.FromStream(fs))
+					{
+						w = img.Width;
+						h = img.Height;
+					}
+					fs.Position = 0;
+					tex = TextureLoader.FromStream(device_3d, fs);
+				}
+			}
+			catch (Exception e)
+			{
+				if (debug) System.Diagnostics.Debug.WriteLine(e.ToString());
+				return -1;
+			}
+			if (type == "sys") tex_sys[num] = tex;
+			else if (type == "cha") tex_cha[num] = tex;
+			else tex_bgi[num] = tex;
+			return 0;
+		}
+
+		//----------------------------------------------
+		// 音声読込（bgm / se）：0 = 成功、-1 = 失敗
+		//----------------------------------------------
+		public int LoadSoundFile(bool debug, int num, string type, string file)
+		{
+			string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location) + "/objects/" + type + "/" + file;
+			Audio snd;
+			try
+			{
+				snd = new Audio(path);
+			}
+			catch (Exception e)
+			{
+				if (debug) System.Diagnostics.Debug.WriteLine(e.ToString());
+				return -1;
+			}
+			if (type == "bgm")
+			{
+				snd.Ending += new EventHandler(EndBGM);
+				bgm[num] = snd;
+			}
+			else
+			{
+				snd.Ending += new EventHandler(EndSE);
+				se[num] = snd;
+			}
+			return 0;
+		}
+
+		//----------------------------------------------
+		// パスワードから暗号キーと初期化ベクタを作る
+		//----------------------------------------------
+		public void GenerateKeyFromPassword(string password, int keySize, int blockSize, out byte[] key, out byte[] iv)
+		{
+			byte[] salt = Encoding.UTF8.GetBytes("renvinix-save-data");
+			System.Security.Cryptography.Rfc2898DeriveBytes deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(password, salt, 1000);
+			key = deriveBytes.GetBytes(keySize / 8);
+			iv = deriveBytes.GetBytes(blockSize / 8);
+		}
+
 		//----------------------------------------------
 		// 音楽終了処理を関数化
 		//----------------------------------------------

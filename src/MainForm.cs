@@ -7,7 +7,7 @@ namespace renvinix
 {
 	public partial class MainForm : Form
 	{
-		private System.ComponentModel.BackgroundWorker BGwork;
+		internal System.ComponentModel.BackgroundWorker BGwork;
 
 		private System.ComponentModel.IContainer components = null;
 

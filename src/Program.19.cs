@@ -216,8 +216,8 @@ namespace renvinix
                 if (int_state == 249)
                 {
                     string dir = System.Reflection.Assembly.GetEntryAssembly().Location;
-                    // Cutting at the last backslash keeps only the executable's folder.
-                    dir = dir.Remove(dir.LastIndexOf('\\'));
+                    // Cutting at the last directory separator keeps only the executable's folder.
+                    dir = dir.Remove(dir.LastIndexOf(Path.DirectorySeparatorChar));
                     // Tab 1, slot 3 gives "…/objects/dat/0103.dat". Whether that file exists
                     // decides between the overwrite prompt and the plain save prompt.
                     string path = string.Concat(dir, "/objects/dat/", int_open_save_tab.ToString("00"), int_sel_save_data.ToString("00"), ".dat");

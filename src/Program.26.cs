@@ -368,6 +368,82 @@ namespace renvinix {
 		}
 		
 		/// <summary>
+		/// The tips list, one state per call in the same steps as SpecialBGM: 460 initializes, 461
+		/// loads the system images, 462 the sounds, 463 fades in, 464 takes input, 479 fades out
+		/// back to the extras menu (400). Up and down move among the entries that play has added
+		/// (flg_transit_tips), Enter or a left click shows the selected one, and Esc or a right
+		/// click leaves.
+		/// </summary>
+		private static void SpecialTips() {   // 特別編（用語集）
+			int int_load_state = 0;
+
+			if (Program.int_state == 460) {   // 初期設定
+				InitializeSpecialTips();
+				Program.int_state = 461;
+			} else if (Program.int_state == 461) {   // 画像ロード
+				int_load_state = Program.LoadUseImage("sys");
+				if (int_load_state == 0) {
+					Program.int_state = 462;
+					Program.flg_skip_delay = false;
+				} else if (int_load_state < 0) {
+					Program.int_state_keep = Program.int_state;
+					Program.int_state = 800;
+				}
+			} else if (Program.int_state == 462) {   // 音源ロード
+				int_load_state = Program.LoadUseSound();
+				if (int_load_state == 0) {
+					Program.flg_skip_delay = false;
+					Program.int_alpha_back = 255;
+					Program.int_state = 463;
+				}
+			} else if (Program.int_state == 463) {   // フェードイン
+				Program.int_alpha_back -= Program.int_fade_sp;
+				if (Program.int_alpha_back <= 0) {
+					Program.int_alpha_back = 0;
+					Program.int_state = 464;
+				}
+			} else if (Program.int_state == 464) {   // 通常処理
+				int step = 0;
+				if (flg_keys[(int)DX.MyKey.UP_ARROW] & !flg_keyskeep[(int)DX.MyKey.UP_ARROW]) {
+					flg_keyskeep[(int)DX.MyKey.UP_ARROW] = true;
+					step = -1;
+				} else if (flg_keys[(int)DX.MyKey.DOWN_ARROW] & !flg_keyskeep[(int)DX.MyKey.DOWN_ARROW]) {
+					flg_keyskeep[(int)DX.MyKey.DOWN_ARROW] = true;
+					step = 1;
+				}
+				// The next entry in that direction that play has added is selected.
+				for (int i = Program.int_sel_sp_tips + step; step != 0 && i >= 0 && i < flg_transit_tips.Length; i += step) {
+					if (flg_transit_tips[i]) {
+						PlaySound(1, GetFileElementNum(str_use_se, "SE90"));
+						Program.int_sel_sp_tips = i;
+						Program.int_sel_sp_tips_row = i;
+						break;
+					}
+				}
+				if (((flg_keys[(int)DX.MyKey.ENT] & !flg_keyskeep[(int)DX.MyKey.ENT]) | (flg_click[0] & !flg_clickkeep[0])) && Program.int_sel_sp_tips >= 0) {
+					flg_keyskeep[(int)DX.MyKey.ENT] = true;
+					flg_clickkeep[0] = true;
+					PlaySound(1, GetFileElementNum(str_use_se, "SE92"));
+					Program.int_show_sp_tips = Program.int_sel_sp_tips;
+					str_tips_text_draw = str_tips_text[Program.int_show_sp_tips].Split('\n');
+				} else if ((flg_keys[(int)DX.MyKey.ESC] & !flg_keyskeep[(int)DX.MyKey.ESC]) | (flg_click[1] & !flg_clickkeep[1])) {
+					flg_keyskeep[(int)DX.MyKey.ESC] = true;
+					flg_clickkeep[1] = true;
+					Program.int_alpha_back = 0;
+					Program.int_state = 479;
+				}
+				ChangeAlphaSpecialTIPS();
+				ScrollList_TipsList(INT_SCR_TIPS_ST_Y_MAX);
+			} else if (Program.int_state == 479) {   // フェードアウト
+				Program.int_alpha_back += Program.int_fade_sp;
+				if (Program.int_alpha_back >= 255) {
+					Program.int_alpha_back = 255;
+					if (!Program.flg_skip_delay) Program.int_state = 400;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Resets the music room's scroll position, menu selections and highlight fades. The volume
 		/// starts from int_set_vol_bgm and is passed to SetMaxVolumeBGM, and every selection and
 		/// play index starts at -1, so no track is selected or playing.

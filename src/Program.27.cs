@@ -29,12 +29,11 @@ namespace renvinix {
         int_state = 1;
 
       } else if (int_state >= 1 && int_state <= 9) {
-        // CheckSaveData lists the dat folder, which LoadConfigFile creates on the next line, so on
-        // a first run that folder may not exist yet when it is listed.
-        flg_load = CheckSaveData();
         // Must follow SelectWindowSize, because the default env.dat derives its screen choice from
-        // int_win_size. The return code is ignored here.
+        // int_win_size. The return code is ignored here. It also creates the dat folder that
+        // CheckSaveData lists.
         LoadConfigFile();
+        flg_load = CheckSaveData();
         int_state = 10;
 
       } else if (int_state >= 10 && int_state <= 19) {
@@ -372,9 +371,9 @@ namespace renvinix {
     private static int LoadConfigFile() {
       int ret = 0;
       Assembly myAssembly = Assembly.GetEntryAssembly();
-      // The executable's folder is its Location cut at the last backslash.
+      // The executable's folder is its Location cut at the last directory separator.
       string dirPath = myAssembly.Location;
-      dirPath = dirPath.Remove(dirPath.LastIndexOf('\\'));
+      dirPath = dirPath.Remove(dirPath.LastIndexOf(Path.DirectorySeparatorChar));
       if (!Directory.Exists(dirPath + "/objects/dat/")) {
         Directory.CreateDirectory(dirPath + "/objects/dat/");
         ret = 1;
@@ -442,15 +441,15 @@ namespace renvinix {
       bool ret = false;
       Assembly myAssembly = Assembly.GetEntryAssembly();
       string dirPath = myAssembly.Location;
-      dirPath = dirPath.Remove(dirPath.LastIndexOf('\\'));
-      dirPath = dirPath + "\\objects\\dat\\";
+      dirPath = dirPath.Remove(dirPath.LastIndexOf(Path.DirectorySeparatorChar));
+      dirPath = dirPath + "/objects/dat/";
       // Any .dat file other than glb.dat and env.dat counts as a save. A folder holding only those
       // two gives false; adding one more .dat gives true.
       string[] files = Directory.GetFileSystemEntries(dirPath, "*.dat");
       string filename;
 
       for (int i = 0; i < files.Length; i++) {
-        filename = files[i].Substring(files[i].LastIndexOf("\\") + 1);
+        filename = files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
         if (filename != "glb.dat" && filename != "env.dat") {
           ret = true;
           break;
@@ -479,6 +478,37 @@ namespace renvinix {
       MainForm.Show();
 
       return ret;
+    }
+
+    /// <summary>
+    /// Reads the script objects/ts/(name).txt into PlayTS: its first line names the columns and
+    /// each later non-empty line is one tab-separated row in the TSSpritElement layout. Returns 0,
+    /// or -1 when the file is missing.
+    /// </summary>
+    private static int LoadTS(string name) {
+      string path = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "/objects/ts/" + name + ".txt";
+      if (!File.Exists(path)) return -1;
+      List<string> rows = new List<string>(File.ReadAllLines(path, System.Text.Encoding.UTF8));
+      rows.RemoveAt(0);
+      rows.RemoveAll(string.IsNullOrEmpty);
+      TimeSheet[] ts = new TimeSheet[rows.Count];
+      for (int line = 0; line < rows.Count; line++) {
+        string[] dat = rows[line].Split('\t');
+        int cnt = dat.Length;
+        Array.Resize(ref dat, TSsprit.BRANCH_NEXT_TS + 1);
+        for (int i = cnt; i < dat.Length; i++) dat[i] = "";
+        ts[line] = new TimeSheet();
+        ts[line].str_ts_name = name;
+        GetTS_TextPart(ts, dat, line);
+        GetTS_CharaPart(ts, dat, line);
+        GetTS_BGIPart(ts[line], dat);
+        GetTS_SndPart(ts[line], dat);
+        GetTS_SelPart(ts[line], dat);
+      }
+      // The last row ends the last page.
+      if (ts.Length > 0) ts[ts.Length - 1].flg_next_page = true;
+      PlayTS = ts;
+      return 0;
     }
 
     /// <summary>
@@ -812,7 +842,7 @@ namespace renvinix {
 
       Assembly myAssembly = Assembly.GetEntryAssembly();
       string dirPath = myAssembly.Location;
-      dirPath = dirPath.Remove(dirPath.LastIndexOf('\\'));
+      dirPath = dirPath.Remove(dirPath.LastIndexOf(Path.DirectorySeparatorChar));
       string path = "";
       string filename = "";
       path = dirPath + "/objects/sys00/sys03/";

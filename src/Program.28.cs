@@ -1125,10 +1125,10 @@ namespace renvinix {
             // The folder is built from the entry assembly's location, so it is relative to the
             // executable and not to the current directory.
             string path = myAssembly.Location;
-            path = path.Remove(path.LastIndexOf('\\'));
+            path = path.Remove(path.LastIndexOf(Path.DirectorySeparatorChar));
             // A missing folder makes Directory.GetFileSystemEntries throw
             // DirectoryNotFoundException.
-            path = path + "\\objects\\" + obj_path + "\\";
+            path = path + "/objects/" + obj_path + "/";
             // ファイル名取得
             string[] file = Directory.GetFileSystemEntries(path, find_name);
             // All four arrays are sized to the number of entries matching find_name.
@@ -1147,7 +1147,7 @@ namespace renvinix {
             // ファイル名をフルパスから取得
             for (int i = 0; i < file.Length; i++) {
                 // 最後の右スラッシュ以前の左文を消す
-                obj_name[i] = file[i].Substring(file[i].LastIndexOf("\\") + 1);
+                obj_name[i] = file[i].Substring(file[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 // 最後のピリオド右文を消す
                 obj_name[i] = obj_name[i].Remove(obj_name[i].LastIndexOf("."));
             }

@@ -106,7 +106,7 @@ namespace renvinix {
 		/// dummy_num outside 0..Length-1, such as -1, skips nothing. An empty array is left as it
 		/// is, and a null array throws NullReferenceException when Length is read.
 		/// </summary>
-		private static void InitializeArrayInt(int[] i, int dat, int dummy_num) {
+		private static void InitializeArrayInt(int[] i, int dat, int dummy_num = -1) {
 			for (int l = 0; l < i.Length; l++) {
 				if (l == dummy_num) continue;
 				i[l] = dat;
@@ -119,7 +119,7 @@ namespace renvinix {
 		/// except the skipped one becomes null. One string reference is stored in each slot, which
 		/// is harmless because strings are immutable.
 		/// </summary>
-		private static void InitializeArrayStr(string[] s, string dat, int dummy_num) {
+		private static void InitializeArrayStr(string[] s, string dat, int dummy_num = -1) {
 			for (int l = 0; l < s.Length; l++) {
 				if (l == dummy_num) continue;
 				s[l] = dat;
@@ -130,7 +130,7 @@ namespace renvinix {
 		/// <summary>
 		/// Same rule for bool arrays. InitializeTipsText calls it with -1, so no flag is skipped.
 		/// </summary>
-		private static void InitializeArrayFlg(bool[] f, bool dat, int dummy_num) {
+		private static void InitializeArrayFlg(bool[] f, bool dat, int dummy_num = -1) {
 			for (int l = 0; l < f.Length; l++) {
 				if (l == dummy_num) continue;
 				f[l] = dat;

@@ -440,9 +440,9 @@ namespace renvinix
                         // 実行ファイルのパスを取得
                         Assembly myAssembly = Assembly.GetEntryAssembly();
                         // The program directory comes from the entry assembly's location, cut at
-                        // its last backslash.
+                        // its last directory separator.
                         string path = myAssembly.Location;
-                        path = path.Remove(path.LastIndexOf('\\'));
+                        path = path.Remove(path.LastIndexOf(Path.DirectorySeparatorChar));
 
                         // セーブデータの一番新しいもの取得
                         int_open_save_tab = 0;

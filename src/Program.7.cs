@@ -659,13 +659,13 @@ namespace renvinix
                     // セーブデータ削除
                     int tab_wk = int_open_save_tab * 10 + int_sel_save_data;
                     // The save file path is the entry assembly's folder (Location with its last
-                    // backslash part removed), then objects/dat/, then the tab and the slot, each
+                    // directory-separator part removed), then objects/dat/, then the tab and the slot, each
                     // as two digits. Example: tab 1, slot 5 gives objects/dat/0105.dat. The file
                     // is deleted only if it exists, and only then are the SD and SDkeep entries
                     // replaced with an empty SaveData and its summary.
                     System.Reflection.Assembly asm = System.Reflection.Assembly.GetEntryAssembly();
                     string cur_dir = asm.Location;
-                    cur_dir = cur_dir.Remove(cur_dir.LastIndexOf('\\'));
+                    cur_dir = cur_dir.Remove(cur_dir.LastIndexOf(Path.DirectorySeparatorChar));
                     if (File.Exists(cur_dir + "/objects/dat/" + int_open_save_tab.ToString("00")
                         + int_sel_save_data.ToString("00") + ".dat") == true)
                     {
@@ -813,7 +813,7 @@ namespace renvinix
                         System.Reflection.Assembly asm = System.Reflection.Assembly.GetEntryAssembly();
                         // The folder path is computed here in the same way as at 254.
                         string cur_dir = asm.Location;
-                        cur_dir = cur_dir.Remove(cur_dir.LastIndexOf('\\'));
+                        cur_dir = cur_dir.Remove(cur_dir.LastIndexOf(Path.DirectorySeparatorChar));
                         // This is the same newest-date scan as at 273. For every filled slot, an
                         // extra pass over str_use_tex_sys may then replace that slot's
                         // str_save_data_ep entry.

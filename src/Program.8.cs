@@ -258,7 +258,7 @@ namespace renvinix {
         private static SaveData CreateSaveData() {
             Assembly asm = Assembly.GetEntryAssembly();
             string exePath = asm.Location;
-            exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+            exePath = exePath.Remove(exePath.LastIndexOf(Path.DirectorySeparatorChar));
 
             XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
 
@@ -350,7 +350,7 @@ namespace renvinix {
             // as arguments instead of reading the open selection.
             Assembly asm = Assembly.GetEntryAssembly();
             string exePath = asm.Location;
-            exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+            exePath = exePath.Remove(exePath.LastIndexOf(Path.DirectorySeparatorChar));
 
             // Nothing here checks that the slot file exists.
             string file = exePath + "/objects/dat/" + tab.ToString("00") + save.ToString("00");
@@ -454,7 +454,7 @@ namespace renvinix {
             // the same tmp, encode and delete steps as a save slot.
             Assembly asm = Assembly.GetEntryAssembly();
             string exePath = asm.Location;
-            exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+            exePath = exePath.Remove(exePath.LastIndexOf(Path.DirectorySeparatorChar));
 
             XmlSerializer serializer = new XmlSerializer(typeof(ConfigData));
 
@@ -489,7 +489,7 @@ namespace renvinix {
             // and auto cycle timings.
             Assembly asm = Assembly.GetEntryAssembly();
             string exePath = asm.Location;
-            exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+            exePath = exePath.Remove(exePath.LastIndexOf(Path.DirectorySeparatorChar));
 
             string file = exePath + "/objects/dat/env";
 
@@ -544,7 +544,7 @@ namespace renvinix {
             // special flags) to objects/dat/glb.dat through the tmp, encode and delete steps.
             Assembly asm = Assembly.GetEntryAssembly();
             string exePath = asm.Location;
-            exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+            exePath = exePath.Remove(exePath.LastIndexOf(Path.DirectorySeparatorChar));
 
             XmlSerializer serializer = new XmlSerializer(typeof(GlobalData));
 
@@ -577,7 +577,7 @@ namespace renvinix {
             // Reads glb.dat back into Global and the unlock flag arrays.
             Assembly asm = Assembly.GetEntryAssembly();
             string exePath = asm.Location;
-            exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+            exePath = exePath.Remove(exePath.LastIndexOf(Path.DirectorySeparatorChar));
 
             string file = exePath + "/objects/dat/glb";
 
@@ -799,7 +799,7 @@ namespace renvinix {
 
                 Assembly asm = Assembly.GetEntryAssembly();
                 string exePath = asm.Location;
-                exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+                exePath = exePath.Remove(exePath.LastIndexOf(Path.DirectorySeparatorChar));
 
                 // The pending tab becomes the open tab and the pending value is cleared to -1, so
                 // the reload happens once per tab change.
