@@ -73,6 +73,37 @@ namespace renvinix
 			int_sizey_pic_cha = new int[str_use_tex_cha.Length];
 			int_sizex_pic_bgi = new int[str_use_tex_bgi.Length];
 			int_sizey_pic_bgi = new int[str_use_tex_bgi.Length];
+			// 処理速度（60 コマ／秒）とフェード・演出の速さ
+			dec_milsec_init = Environment.TickCount;
+			dec_milsec_next = dec_milsec_init;
+			dec_milsec_wait = 1000m / 60;
+			int_fade_sp = 15;
+			int_cmd_alpha_fi = 10;
+			int_cmd_alpha_fo = -10;
+			int_cmd_fi_sp_back = 10;
+			int_cmd_loading_alpha_fi = 10;
+			int_cmd_loading_alpha_fo = -10;
+			int_config_menu_alpha_change_sp = 25;
+			int_config_menu_alpha_change_sp2 = 15;
+			int_sp_top_menu_alpha_change_sp = 25;
+			int_save_data_info_alpha_sp = 25;
+			int_save_data_num1_alpha_sp = 25;
+			int_save_data_text_alpha_sp = 25;
+			int_mouse_auto_move_frame = 10;
+			int_cycle_bgi_cng = 1;
+			int_cycle_bgi_sam = 1;
+			int_cycle_bgm = 1;
+			int_cycle_end_line = 1;
+			int_cycle_next_mark = 1;
+			int_cycle_text_eff_fi = 1;
+			int_cycle_text_eff_fo = 1;
+			// 立ち絵の奥行き（前・中・後）ごとの倍率と上端
+			dbl_chara_rate_f = 1.0;
+			dbl_chara_rate_m = 0.9;
+			dbl_chara_rate_b = 0.8;
+			int_chara_posy_f = 0;
+			int_chara_posy_m = 36;
+			int_chara_posy_b = 72;
 			int_state = 0;
 		}
 	}

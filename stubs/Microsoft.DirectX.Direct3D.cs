@@ -129,7 +129,7 @@ namespace Microsoft.DirectX.Direct3D
 		// rotationAngle (radians) about rotationCenter, and tinted by color's RGB and alpha.
 		public void Draw2D(Texture srcTexture, Rectangle srcRectangle, SizeF destinationSize, PointF rotationCenter, float rotationAngle, PointF position, Color color)
 		{
-			if (srcTexture == null || srcTexture.Disposed) return;
+			if (srcTexture == null || srcTexture.Disposed || srcTexture.blank) return;
 			if (destinationSize.Width == 0 || destinationSize.Height == 0 || color.A == 0) return;
 			Item it = new Item();
 			it.tex = srcTexture;
@@ -201,10 +201,33 @@ namespace Microsoft.DirectX.Direct3D
 			{
 				g.DrawImage(img, new Rectangle(0, 0, img.Width, img.Height));
 			}
+			blank = IsBlank(image);
 			width = 2;
 			while (width < img.Width) width *= 2;
 			height = 2;
 			while (height < img.Height) height *= 2;
+		}
+
+		// A texture with no pixel of non-zero alpha draws nothing, so sprites skip it.
+		internal bool blank;
+
+		static bool IsBlank(Bitmap bmp)
+		{
+			BitmapData d = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			try
+			{
+				int[] row = new int[bmp.Width];
+				for (int y = 0; y < bmp.Height; y++)
+				{
+					System.Runtime.InteropServices.Marshal.Copy(d.Scan0 + y * d.Stride, row, 0, row.Length);
+					foreach (int px in row) if ((px >> 24) != 0) return false;
+				}
+				return true;
+			}
+			finally
+			{
+				bmp.UnlockBits(d);
+			}
 		}
 
 		public bool Disposed
