@@ -90,6 +90,7 @@ namespace renvinix
 			int_save_data_num1_alpha_sp = 25;
 			int_save_data_text_alpha_sp = 25;
 			int_mouse_auto_move_frame = 10;
+			int_auto_wait = 20;
 			int_cycle_bgi_cng = 1;
 			int_cycle_bgi_sam = 1;
 			int_cycle_bgm = 1;

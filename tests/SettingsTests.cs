@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using NUnit.Framework;
+using renvinix;
+
+namespace Tests
+{
+	public class SettingsTests
+	{
+		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+
+		static object Call(string name, params object[] args)
+		{
+			return typeof(Program).GetMethod(name, ANY).Invoke(null, args);
+		}
+
+		static void Set(string name, object value)
+		{
+			typeof(Program).GetField(name, ANY).SetValue(null, value);
+		}
+
+		static object Get(string name)
+		{
+			return typeof(Program).GetField(name, ANY).GetValue(null);
+		}
+
+		// The program keeps env.dat beside its entry assembly, which the test domain lacks: an
+		// empty one is run here, in a temporary folder, to become it.
+		static string DatFolder()
+		{
+			if (Assembly.GetEntryAssembly() == null) {
+				string dir = Path.Combine(Path.GetTempPath(), "settings" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(dir);
+				AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("entry"), AssemblyBuilderAccess.Save, dir);
+				TypeBuilder tb = ab.DefineDynamicModule("entry", "entry.exe").DefineType("Entry");
+				MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Static | MethodAttributes.Public, typeof(void), Type.EmptyTypes);
+				main.GetILGenerator().Emit(OpCodes.Ret);
+				tb.CreateType();
+				ab.SetEntryPoint(main);
+				ab.Save("entry.exe");
+				AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(dir, "entry.exe"));
+				File.Delete(Path.Combine(dir, "entry.exe"));
+			}
+			return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "/objects/dat";
+		}
+
+		// Settings left by the settings screen are written to env.dat by CreateConfigData and, at
+		// the next start, LoadConfigFile reads them back and hands them on (volume, text cycle).
+		[Test]
+		public void SettingsWrittenAreReadBackAtTheNextStart()
+		{
+			Set("DX", Activator.CreateInstance(typeof(Program).Assembly.GetType("renvinix.DX")));
+			Set("MainForm", new MainForm());
+			string dat = DatFolder();
+			Directory.CreateDirectory(dat);
+			File.Delete(dat + "/env.dat");
+			Set("flg_full_screen", false); Set("int_win_size", 2); Set("flg_skip_all", true);
+			Set("int_set_vol_bgm", 2); Set("int_set_vol_se", 5); Set("int_text_sp", 5); Set("int_auto_sp", 1);
+			Call("CreateConfigData");
+
+			Set("flg_skip_all", false); Set("int_set_vol_bgm", 6); Set("int_set_vol_se", 6); Set("int_text_sp", 1); Set("int_auto_sp", 3);
+			Call("LoadConfigFile");
+
+			Assert.AreEqual(new object[] { 2, true, 2, 5, 5, 1, -2000, 0 }, new[] { Get("int_win_size"), Get("flg_skip_all"),
+				Get("int_set_vol_bgm"), Get("int_set_vol_se"), Get("int_text_sp"), Get("int_auto_sp"), Get("int_vol_bgm"), Get("int_cycle_text") });
+		}
+	}
+}
