@@ -56,6 +56,9 @@ namespace Microsoft.DirectX.Direct3D
 		{
 			AudioVideoPlayback.Audio.CheckEnding();
 			if (window == null || window.IsDisposed || !window.IsHandleCreated) return;
+			// Full screen (pp.Windowed false) covers the display from its top-left corner, as the
+			// exclusive mode does.
+			if (!pp.Windowed && window is Form && window.Location != Point.Empty) window.Location = Point.Empty;
 			Size cs = window.ClientSize;
 			if (cs.Width <= 0 || cs.Height <= 0) return;
 			using (Graphics g = window.CreateGraphics())
