@@ -66,5 +66,21 @@ namespace Tests
 			Assert.AreEqual(new object[] { 2, true, 2, 5, 5, 1, -2000, 0 }, new[] { Get("int_win_size"), Get("flg_skip_all"),
 				Get("int_set_vol_bgm"), Get("int_set_vol_se"), Get("int_text_sp"), Get("int_auto_sp"), Get("int_vol_bgm"), Get("int_cycle_text") });
 		}
+
+		// glb.dat keeps the flag-control unlock and the tips switch apart: neither overwrites the
+		// other on the way out or back in.
+		[Test]
+		public void GlobalFlagAndTipsAreKeptApart()
+		{
+			Set("DX", Activator.CreateInstance(typeof(Program).Assembly.GetType("renvinix.DX")));
+			Directory.CreateDirectory(DatFolder());
+			Set("flg_flag", true); Set("flg_tips", false); Set("flg_special", true);
+			Call("CreateGlobalData");
+
+			Set("flg_flag", false); Set("flg_tips", true); Set("flg_special", false);
+			Call("GetGlobalData");
+
+			Assert.AreEqual(new object[] { true, false, true }, new[] { Get("flg_flag"), Get("flg_tips"), Get("flg_special") });
+		}
 	}
 }
