@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Microsoft.DirectX.AudioVideoPlayback;
+using NUnit.Framework;
+using renvinix;
+
+namespace Tests
+{
+	public class TitleTests
+	{
+		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+
+		static object Call(string name)
+		{
+			return typeof(Program).GetMethod(name, ANY, null, Type.EmptyTypes, null).Invoke(null, null);
+		}
+
+		// The window, DX and tables as the program makes them, at the 1280 x 720 scale, with the
+		// menu sounds loaded from the game's own (blank) files.
+		[OneTimeSetUp]
+		public void StartProgram()
+		{
+			Call("InitializeVariable");
+			object dx = typeof(Program).GetField("DX", ANY).GetValue(null);
+			dx.GetType().GetField("dbl_zoom").SetValue(dx, 1.0);
+			Audio[] se = new Audio[((string[])typeof(Program).GetField("str_use_se", ANY).GetValue(null)).Length];
+			for (int i = 0; i < se.Length; i++)
+				se[i] = new Audio(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/se/e000.dat"));
+			dx.GetType().GetField("se").SetValue(dx, se);
+		}
+
+		static void ClickAt(int x, int y)
+		{
+			Program.int_mouse_posx = x;
+			Program.int_mouse_posy = y;
+			Program.flg_click[0] = true;
+			Program.flg_clickkeep[0] = false;
+			Call("Title");
+		}
+
+		[Test]
+		public void EachMenuItemLeadsToItsStateAndNoOnTheExitBoxReturnsToTheMenu()
+		{
+			Program.flg_load = true;
+			Program.flg_special = true;
+			Program.int_title_menu_sp = 5;
+			// Centres of start, load, special, config and exit, and the state each one leads to.
+			int[] ys = { 420, 476, 532, 588, 644 };
+			int[] states = { 130, 141, 161, 171, 190 };
+			for (int i = 0; i < ys.Length; i++) {
+				Program.int_state = 123;
+				Program.int_loop_state = 1;
+				Program.int_alpha_back = 0;
+				ClickAt(640, ys[i]);
+				Assert.AreEqual(states[i], Program.int_state, "menu item " + i);
+			}
+			// The exit box is open (190): a click on its "no" button returns to the menu.
+			ClickAt(760, 420);
+			Assert.AreEqual(123, Program.int_state);
+		}
+	}
+}
