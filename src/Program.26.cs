@@ -370,9 +370,9 @@ namespace renvinix {
 		/// <summary>
 		/// The tips list, one state per call in the same steps as SpecialBGM: 460 initializes, 461
 		/// loads the system images, 462 the sounds, 463 fades in, 464 takes input, 479 fades out
-		/// back to the extras menu (400). Up and down move among the entries that play has added
-		/// (flg_transit_tips), Enter or a left click shows the selected one, and Esc or a right
-		/// click leaves.
+		/// back to the extras menu (400), or to play when the play menu opened it. Up and down
+		/// move among the entries that play has added (flg_transit_tips), Enter or a left click
+		/// shows the selected one, and Esc or a right click leaves.
 		/// </summary>
 		private static void SpecialTips() {   // 特別編（用語集）
 			int int_load_state = 0;
@@ -438,7 +438,16 @@ namespace renvinix {
 				Program.int_alpha_back += Program.int_fade_sp;
 				if (Program.int_alpha_back >= 255) {
 					Program.int_alpha_back = 255;
-					if (!Program.flg_skip_delay) Program.int_state = 400;
+					// Opened from the play menu (220 or 231 kept), play restarts at 200 with 479
+					// kept, as the settings screen does at 299.
+					if (!Program.flg_skip_delay) {
+						if (Program.int_state_keep == 220 || Program.int_state_keep == 231) {
+							for (int i = 0; i < int_text_alpha.Length; i++) int_text_alpha[i] = 0;
+							DrawInfo.alpha_text = 0;
+							Program.int_state = 200;
+							Program.int_state_keep = 479;
+						} else Program.int_state = 400;
+					}
 				}
 			}
 		}

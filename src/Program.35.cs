@@ -173,7 +173,7 @@ namespace renvinix
 		public static int int_alpha_play_menu_back;
 		public static int int_alpha_play_menu_disp_btn;
 		public static int int_alpha_play_menu_lt;
-		public static int[] int_alpha_play_menu_menu = new int[6];
+		public static int[] int_alpha_play_menu_menu = new int[9];
 		public static int int_alpha_title1;
 		public static int int_alpha_title2;
 		public static int int_alpha_title3;
