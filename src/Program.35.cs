@@ -146,7 +146,7 @@ namespace renvinix
 		public static bool[] flg_transit_bgm_add;
 		public static bool flg_transit_bgm_upd;
 		public static bool[][] flg_transit_eve = new bool[][] { new bool[1] };
-		public static bool[][] flg_transit_eve_add;
+		public static bool[][] flg_transit_eve_add = new bool[][] { new bool[1] };
 		public static bool flg_transit_eve_upd;
 		public static bool[] flg_transit_tips;
 		public static bool[] flg_transit_tips_add;

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using NUnit.Framework;
+using renvinix;
+
+namespace Tests
+{
+	public class SaveLoadTests
+	{
+		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+
+		static object Call(string name, params object[] args)
+		{
+			return typeof(Program).GetMethod(name, ANY).Invoke(null, args);
+		}
+
+		static void Set(string name, object value)
+		{
+			typeof(Program).GetField(name, ANY).SetValue(null, value);
+		}
+
+		static object Get(string name)
+		{
+			return typeof(Program).GetField(name, ANY).GetValue(null);
+		}
+
+		static object NewPlayInfo()
+		{
+			object pi = Activator.CreateInstance(typeof(Program.PlayInfo));
+			typeof(Program.PlayInfo).GetMethod("Reset").Invoke(pi, null);
+			return pi;
+		}
+
+		// The program keeps its saves beside its entry assembly, which the test domain lacks: an
+		// empty one is run here, in a temporary folder, to become it.
+		static string DatFolder()
+		{
+			if (Assembly.GetEntryAssembly() == null) {
+				string dir = Path.Combine(Path.GetTempPath(), "saveload" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(dir);
+				AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("entry"), AssemblyBuilderAccess.Save, dir);
+				TypeBuilder tb = ab.DefineDynamicModule("entry", "entry.exe").DefineType("Entry");
+				MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Static | MethodAttributes.Public, typeof(void), Type.EmptyTypes);
+				main.GetILGenerator().Emit(OpCodes.Ret);
+				tb.CreateType();
+				ab.SetEntryPoint(main);
+				ab.Save("entry.exe");
+				AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(dir, "entry.exe"));
+			}
+			return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "/objects/dat";
+		}
+
+		// A slot saved from the play state (save list, state 250) is read back by the load at state
+		// 270 into the same page and line, with no story started before the load (as from the title).
+		[Test]
+		public void SavedSlotLoadsBackToTheSamePage()
+		{
+			Set("DX", Activator.CreateInstance(typeof(Program).Assembly.GetType("renvinix.DX")));
+			string dat = DatFolder();
+			bool made = !Directory.Exists(dat);
+			Directory.CreateDirectory(dat);
+			try {
+				TimeSheet line0 = new TimeSheet(), line1 = new TimeSheet();
+				line0.str_txt = "first"; line1.str_txt = "second line";
+				Set("str_load_ep", "EP01-2A");
+				Set("int_read_line", 7);
+				Set("int_draw_line", 1);
+				Set("DrawPagePass", new[] { line0, line1 });
+				Set("flg_text_fo", new bool[2]);
+				Set("int_text_alpha", new[] { 255, 255 });
+				Set("int_text_size", new int[2]);
+				object dx = Get("DX");
+				dx.GetType().GetField("bgm_eff").SetValue(dx, new string[1]);
+				dx.GetType().GetField("se_eff").SetValue(dx, new string[5]);
+				Set("DrawInfo", NewPlayInfo());
+				Set("PrevInfo", NewPlayInfo());
+				Set("flg_transit_bgm_add", new bool[2]);
+				Set("flg_transit_tips_add", new bool[2]);
+				Set("flg_use_tex_bgi", new bool[4]);
+				Set("flg_use_tex_bgi_load", new bool[4]);
+				Set("SD", new Program.SaveData[100]);
+				Set("int_open_save_tab", 9);
+				Set("int_sel_save_data", 8);
+				Call("CreateSaveData");
+				Assert.IsTrue(File.Exists(dat + "/0908.dat"));
+
+				Set("str_load_ep", "");
+				Set("int_read_line", 0);
+				Set("int_draw_line", 0);
+				Set("DrawPagePass", null);
+				Call("SetSDinfo", 98);
+				Assert.AreEqual("EP01-2A", Get("str_load_ep"));
+				Assert.AreEqual(7, Get("int_read_line"));
+				Assert.AreEqual(1, Get("int_draw_line"));
+				Assert.AreEqual("second line", ((TimeSheet[])Get("DrawPagePass"))[1].str_txt);
+			} finally {
+				File.Delete(dat + "/0908.dat");
+				if (made) Directory.Delete(Path.GetDirectoryName(dat), true);
+			}
+		}
+	}
+}
