@@ -48,6 +48,7 @@ namespace Tests
 				ab.SetEntryPoint(main);
 				ab.Save("entry.exe");
 				AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(dir, "entry.exe"));
+				File.Delete(Path.Combine(dir, "entry.exe"));
 			}
 			return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "/objects/dat";
 		}
@@ -59,7 +60,7 @@ namespace Tests
 		{
 			Set("DX", Activator.CreateInstance(typeof(Program).Assembly.GetType("renvinix.DX")));
 			string dat = DatFolder();
-			bool made = !Directory.Exists(dat);
+			bool made = !Directory.Exists(Path.GetDirectoryName(dat));
 			Directory.CreateDirectory(dat);
 			try {
 				TimeSheet line0 = new TimeSheet(), line1 = new TimeSheet();
