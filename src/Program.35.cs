@@ -196,7 +196,7 @@ namespace renvinix
 		public static int[] int_cmd_circle_h_alpha = new int[24];
 		public static int[] int_cmd_circle_m_alpha = new int[12];
 		public static int[] int_cmd_date_time_base_alpha = new int[2];
-		public static int[] int_cmd_date_time_move_dhm_alpha = new int[2];
+		public static int[] int_cmd_date_time_move_dhm_alpha = new int[5];
 		public static int[] int_cmd_date_time_num_from_alpha = new int[12];
 		public static int[] int_cmd_date_time_num_move_alpha = new int[6];
 		public static int[] int_cmd_date_time_num_to_alpha = new int[12];

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Reflection;
+using NUnit.Framework;
+using renvinix;
+
+namespace Tests
+{
+	public class PlayTests
+	{
+		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+
+		static object Call(string name, params object[] args)
+		{
+			return typeof(Program).GetMethod(name, ANY).Invoke(null, args);
+		}
+
+		static void Set(string name, object value)
+		{
+			typeof(Program).GetField(name, ANY).SetValue(null, value);
+		}
+
+		static object Get(string name)
+		{
+			return typeof(Program).GetField(name, ANY).GetValue(null);
+		}
+
+		[Test]
+		public void ShippedEyeRowGivesTheEyeCatchTimeMove()
+		{
+			// The EYE row and the first text row of EP01-3A, split and read as LoadTS reads them.
+			string[] rows = File.ReadAllLines(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/ts/EP01-3A.txt"));
+			TimeSheet[] ts = new TimeSheet[2];
+			for (int line = 0; line < ts.Length; line++) {
+				string[] dat = rows[line + 1].Split('\t');
+				ts[line] = new TimeSheet();
+				Call("GetTS_TextPart", ts, dat, line);
+			}
+			Set("PlayTS", ts);
+
+			// Arriving from EP01-2A's last page (state 220) at 201 reads the EYE row for the eye-catch.
+			Set("str_keep_ep", "EP01-2A");
+			Set("str_load_ep", "EP01-3A");
+			Set("int_state_keep", 220);
+			Set("int_state", 201);
+			Call("NomalMode");
+			Assert.AreEqual(202, Get("int_state"));
+			Assert.AreEqual(new object[] { 2045, 1, 18, 0, 2045, 2, 9, 0 }, new[] { Get("int_cmd_keep_from_y"), Get("int_cmd_keep_from_d"),
+				Get("int_cmd_keep_from_h"), Get("int_cmd_keep_from_m"), Get("int_cmd_keep_to_y"), Get("int_cmd_keep_to_d"), Get("int_cmd_keep_to_h"), Get("int_cmd_keep_to_m") });
+
+			// A click on the eye-catch shows the whole move: 15 hours, to the 2nd at 9:00.
+			Set("flg_end_bgwork", true);
+			Set("int_cmd_step", 0);
+			Call("ProcEyechatch");
+			Assert.AreEqual(new object[] { 0, 15, 0, 2, 9, 0 }, new[] { Get("int_cmd_draw_move_d"), Get("int_cmd_draw_move_h"), Get("int_cmd_draw_move_m"),
+				Get("int_cmd_draw_to_d"), Get("int_cmd_draw_to_h"), Get("int_cmd_draw_to_m") });
+		}
+	}
+}
