@@ -25,18 +25,24 @@ namespace Tests
 			return typeof(Program).GetField(name, ANY).GetValue(null);
 		}
 
-		[Test]
-		public void ShippedEyeRowGivesTheEyeCatchTimeMove()
+		// The rows of a shipped script, split and read as LoadTS reads them.
+		static TimeSheet[] ReadScript(string name)
 		{
-			// The EYE row and the first text row of EP01-3A, split and read as LoadTS reads them.
-			string[] rows = File.ReadAllLines(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/ts/EP01-3A.txt"));
-			TimeSheet[] ts = new TimeSheet[2];
+			string[] rows = Array.FindAll(File.ReadAllLines(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/ts/" + name + ".txt")), r => r != "");
+			TimeSheet[] ts = new TimeSheet[rows.Length - 1];
 			for (int line = 0; line < ts.Length; line++) {
 				string[] dat = rows[line + 1].Split('\t');
 				ts[line] = new TimeSheet();
 				Call("GetTS_TextPart", ts, dat, line);
+				Call("GetTS_BGIPart", ts[line], dat);
 			}
-			Set("PlayTS", ts);
+			return ts;
+		}
+
+		[Test]
+		public void ShippedEyeRowGivesTheEyeCatchTimeMove()
+		{
+			Set("PlayTS", ReadScript("EP01-3A"));
 
 			// Arriving from EP01-2A's last page (state 220) at 201 reads the EYE row for the eye-catch.
 			Set("str_keep_ep", "EP01-2A");
@@ -54,6 +60,23 @@ namespace Tests
 			Call("ProcEyechatch");
 			Assert.AreEqual(new object[] { 0, 15, 0, 2, 9, 0 }, new[] { Get("int_cmd_draw_move_d"), Get("int_cmd_draw_move_h"), Get("int_cmd_draw_move_m"),
 				Get("int_cmd_draw_to_d"), Get("int_cmd_draw_to_h"), Get("int_cmd_draw_to_m") });
+		}
+
+		[Test]
+		public void EachShippedScriptMarksEveryBackgroundItShows()
+		{
+			// A new episode (state 200) marks for loading only the backgrounds its EYE row lists.
+			string[] names = (string[])Get("str_use_tex_bgi");
+			foreach (string ep in (string[])Get("str_ts_name_new")) {
+				TimeSheet[] ts = ReadScript(ep);
+				Set("PlayTS", ts);
+				Set("flg_use_tex_bgi", new bool[names.Length]);
+				Set("flg_use_tex_bgi_load", new bool[names.Length]);
+				Set("int_state", 200);
+				Call("SetUseImage_TS", "bgi");
+				foreach (TimeSheet row in ts)
+					if (row.str_bgi_pic != "") Assert.IsTrue(((bool[])Get("flg_use_tex_bgi"))[Array.IndexOf(names, row.str_bgi_pic)], ep + " " + row.str_bgi_pic);
+			}
 		}
 	}
 }
