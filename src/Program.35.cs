@@ -118,13 +118,13 @@ namespace renvinix
 		public static bool flg_skip_quick;
 		public static bool flg_sp_bgi_back_fi;
 		public static bool flg_sp_bgi_image_fi;
-		public static bool[] flg_sp_bgi_sel_fi = new bool[16];
+		public static bool[] flg_sp_bgi_sel_fi = new bool[1];
 		public static bool flg_sp_bgm_alpha_rate_fi;
 		public static bool flg_sp_bgm_back_fi;
 		public static bool flg_sp_bgm_play_bgm_fi;
-		public static bool[] flg_sp_bgm_play_menu_fi = new bool[16];
+		public static bool[] flg_sp_bgm_play_menu_fi = new bool[3];
 		public static bool flg_sp_bgm_play_menu_title_fi;
-		public static bool[] flg_sp_bgm_sel_fi = new bool[16];
+		public static bool[] flg_sp_bgm_sel_fi = new bool[2];
 		public static bool[] flg_sp_bgm_vol_fi = new bool[16];
 		public static bool flg_sp_bgm_vol_title_fi;
 		public static bool[] flg_sp_menu1_fi = new bool[16];
