@@ -371,8 +371,8 @@ namespace renvinix {
 		/// The tips list, one state per call in the same steps as SpecialBGM: 460 initializes, 461
 		/// loads the system images, 462 the sounds, 463 fades in, 464 takes input, 479 fades out
 		/// back to the extras menu (400). Up and down move among the entries that play has added
-		/// (flg_transit_tips), Enter or a left click shows the selected one, and Esc or a right
-		/// click leaves.
+		/// (flg_transit_tips), as does the mouse over a drawn list row; Enter or a left click shows
+		/// the selected one, and Esc, a right click or a click on Back leaves.
 		/// </summary>
 		private static void SpecialTips() {   // 特別編（用語集）
 			int int_load_state = 0;
@@ -403,6 +403,32 @@ namespace renvinix {
 					Program.int_state = 464;
 				}
 			} else if (Program.int_state == 464) {   // 通常処理
+				// The mouse picks the list row it is over, as drawn by DrawSpecialTips (rows
+				// scrolled out of the list band and tips not yet added are skipped), and the Back
+				// button, and a left click then acts on what it is over.
+				bool flg_row = false;
+				InitializeArrayFlg(flg_sp_tips_sel_fi, false, -1);
+				for (int i = 0; i < INT_SP_TIPS_NAME1_WIN_Y.Length; i++) {
+					int row_y = Program.int_list_scr_draw_st_y + INT_SP_TIPS_NAME1_WIN_Y[i] - 5;
+					if (flg_transit_tips[i] && row_y >= INT_SCR_TIPS_ROW_MIN_Y && row_y <= INT_SCR_TIPS_ROW_MAX_Y &&
+						CheckCursorInsideRange(int_mouse_posx, int_mouse_posy, INT_SP_TIPS_NAME1_WIN_X, row_y, INT_SP_TIPS_NAME1_TEX_W, INT_SP_TIPS_NAME1_TEX_H, DX.dbl_zoom)) {
+						if (Program.int_sel_sp_tips != i) PlaySound(1, GetFileElementNum(str_use_se, "SE90"));
+						Program.int_sel_sp_tips = i;
+						Program.int_sel_sp_tips_row = i;
+						flg_sp_tips_sel_fi[i] = true;
+						flg_row = true;
+						break;
+					}
+				}
+				bool flg_back = CheckCursorInsideRange(int_mouse_posx, int_mouse_posy, INT_SP_TIPS_BACK1_WIN_X, INT_SP_TIPS_BACK1_WIN_Y, INT_SP_TIPS_BACK1_TEX_W, INT_SP_TIPS_BACK1_TEX_H, DX.dbl_zoom);
+				if (flg_back & !flg_sp_tips_back_fi) PlaySound(1, GetFileElementNum(str_use_se, "SE90"));
+				flg_sp_tips_back_fi = flg_back;
+				if (!flg_row && Program.int_sel_sp_tips >= 0) flg_sp_tips_sel_fi[Program.int_sel_sp_tips] = true;
+				bool flg_leave = false;
+				if (flg_click[0] & !flg_clickkeep[0] & !flg_row) {
+					flg_clickkeep[0] = true;
+					flg_leave = flg_back;
+				}
 				int step = 0;
 				if (flg_keys[(int)DX.MyKey.UP_ARROW] & !flg_keyskeep[(int)DX.MyKey.UP_ARROW]) {
 					flg_keyskeep[(int)DX.MyKey.UP_ARROW] = true;
@@ -412,7 +438,7 @@ namespace renvinix {
 					step = 1;
 				}
 				// The next entry in that direction that play has added is selected.
-				for (int i = Program.int_sel_sp_tips + step; step != 0 && i >= 0 && i < flg_transit_tips.Length; i += step) {
+				for (int i = Program.int_sel_sp_tips + step; step != 0 && i >= 0 && i < INT_SP_TIPS_NAME1_WIN_Y.Length; i += step) {
 					if (flg_transit_tips[i]) {
 						PlaySound(1, GetFileElementNum(str_use_se, "SE90"));
 						Program.int_sel_sp_tips = i;
@@ -426,7 +452,7 @@ namespace renvinix {
 					PlaySound(1, GetFileElementNum(str_use_se, "SE92"));
 					Program.int_show_sp_tips = Program.int_sel_sp_tips;
 					str_tips_text_draw = str_tips_text[Program.int_show_sp_tips].Split('\n');
-				} else if ((flg_keys[(int)DX.MyKey.ESC] & !flg_keyskeep[(int)DX.MyKey.ESC]) | (flg_click[1] & !flg_clickkeep[1])) {
+				} else if (flg_leave | (flg_keys[(int)DX.MyKey.ESC] & !flg_keyskeep[(int)DX.MyKey.ESC]) | (flg_click[1] & !flg_clickkeep[1])) {
 					flg_keyskeep[(int)DX.MyKey.ESC] = true;
 					flg_clickkeep[1] = true;
 					Program.int_alpha_back = 0;

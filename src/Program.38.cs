@@ -73,6 +73,7 @@ namespace renvinix
 			int_sizey_pic_cha = new int[str_use_tex_cha.Length];
 			int_sizex_pic_bgi = new int[str_use_tex_bgi.Length];
 			int_sizey_pic_bgi = new int[str_use_tex_bgi.Length];
+			InitializeTipsText();
 			// 処理速度（60 コマ／秒）とフェード・演出の速さ
 			dec_milsec_init = Environment.TickCount;
 			dec_milsec_next = dec_milsec_init;

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+using NUnit.Framework;
+using renvinix;
+
+namespace Tests
+{
+	public class ExtrasTests
+	{
+		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+
+		static object Get(string name) { return typeof(Program).GetField(name, ANY).GetValue(null); }
+		static void Set(string name, object value) { typeof(Program).GetField(name, ANY).SetValue(null, value); }
+		static object Call(string name) { return typeof(Program).GetMethod(name, ANY, null, Type.EmptyTypes, null).Invoke(null, null); }
+
+		// Moves the mouse to a design point and runs one pass of the tips list with the left button down.
+		static void ClickTips(int x, int y)
+		{
+			Set("int_mouse_posx", x);
+			Set("int_mouse_posy", y);
+			((bool[])Get("flg_click"))[0] = true;
+			((bool[])Get("flg_clickkeep"))[0] = false;
+			Call("SpecialTips");
+		}
+
+		[Test]
+		public void TipsListShowsAnAddedTipOnClickAndKeepsALockedOneClosed()
+		{
+			object dx = Activator.CreateInstance(typeof(Program).Assembly.GetType("renvinix.DX"));
+			dx.GetType().GetField("dbl_zoom").SetValue(dx, 1.0);
+			string se = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "objects", "se", "e000.dat");
+			var clips = Array.CreateInstance(typeof(Microsoft.DirectX.AudioVideoPlayback.Audio), ((string[])Get("str_use_se")).Length);
+			for (int i = 0; i < clips.Length; i++) clips.SetValue(new Microsoft.DirectX.AudioVideoPlayback.Audio(se), i);
+			dx.GetType().GetField("se").SetValue(dx, clips);
+			Set("DX", dx);
+			Call("InitializeTipsText");
+			((bool[])Get("flg_transit_tips"))[0] = true;
+			Set("int_sel_sp_tips", -1);
+			Set("int_show_sp_tips", -1);
+			Set("int_list_scr_draw_st_y", 0);
+			Set("int_state", 464);
+
+			int[] rows = (int[])Get("INT_SP_TIPS_NAME_INPUT_CUR_Y");
+			int x = (int)Get("INT_SP_TIPS_NAME_INPUT_CUR_X");
+			ClickTips(x, rows[1]);   // tip 1 was never added in play
+			Assert.AreEqual(-1, Get("int_show_sp_tips"));
+			ClickTips(x, rows[0]);
+			Assert.AreEqual(0, Get("int_show_sp_tips"));
+			Assert.AreEqual(((string[])Get("str_tips_text"))[0].Split('\n')[0], ((string[])Get("str_tips_text_draw"))[0]);
+			ClickTips((int)Get("INT_SP_TIPS_BACK1_WIN_X") + 10, (int)Get("INT_SP_TIPS_BACK1_WIN_Y") + 10);
+			Assert.AreEqual(479, Get("int_state"));
+		}
+	}
+}
