@@ -562,7 +562,7 @@ namespace renvinix {
             gd.transit_tips = flg_transit_tips;
             gd.flag = flg_flag;
             gd.special = flg_special;
-            gd.flag = flg_tips;
+            gd.tips = flg_tips;
             serializer.Serialize(fs, gd);
             fs.Close();
 
@@ -601,7 +601,7 @@ namespace renvinix {
             flg_transit_tips = gd.transit_tips;
             flg_flag = gd.flag;
             flg_special = gd.special;
-            flg_tips = gd.flag;
+            flg_tips = gd.tips;
         }
 
         /// <summary>グローバルデータを更新します(階層EP単位)</summary>
