@@ -124,7 +124,7 @@ namespace renvinix
 		public static bool flg_sp_bgm_play_bgm_fi;
 		public static bool[] flg_sp_bgm_play_menu_fi = new bool[3];
 		public static bool flg_sp_bgm_play_menu_title_fi;
-		public static bool[] flg_sp_bgm_sel_fi = new bool[2];
+		public static bool[] flg_sp_bgm_sel_fi = new bool[3];
 		public static bool[] flg_sp_bgm_vol_fi = new bool[16];
 		public static bool flg_sp_bgm_vol_title_fi;
 		public static bool[] flg_sp_menu1_fi = new bool[16];
@@ -135,7 +135,7 @@ namespace renvinix
 		public static bool flg_sp_tips_img_fi;
 		public static bool[] flg_sp_tips_sel_fi = new bool[16];
 		public static bool[][] flg_sp_use_bgi = new bool[][] { new bool[1] };
-		public static bool[] flg_sp_use_bgm = new bool[2];
+		public static bool[] flg_sp_use_bgm = new bool[3];
 		public static bool flg_special;
 		public static bool flg_special_upd;
 		public static bool flg_split_ts;
@@ -441,7 +441,7 @@ namespace renvinix
 		public static string str_sp_bgm_play_menu;
 		public static string[][] str_sp_transit_tips = new string[][] { new string[] { "TIPS01" }, new string[] { "TIPS02" } };
 		public static string[][][] str_sp_use_bgi = new string[][][] { new string[][] { new string[] { "EV01" } } };
-		public static string[][] str_sp_use_bgm = new string[][] { new string[] { "BGM01" }, new string[] { "BGM02" } };
+		public static string[][] str_sp_use_bgm = new string[][] { new string[] { "BGMdummy" }, new string[] { "BGM01" }, new string[] { "BGM02" } };
 		public static string[] str_tips_text;
 		public static string[] str_tips_text_draw;
 		public static string[] str_var = new string[100];
