@@ -379,6 +379,7 @@ namespace renvinix {
 
 			if (Program.int_state == 460) {   // 初期設定
 				InitializeSpecialTips();
+				SetUseData_SpecialTips(0, 0);   // the tips' own pictures are loaded with the system images
 				Program.int_state = 461;
 			} else if (Program.int_state == 461) {   // 画像ロード
 				int_load_state = Program.LoadUseImage("sys");
