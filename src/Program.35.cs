@@ -142,7 +142,7 @@ namespace renvinix
 		public static bool[] flg_text_fo;
 		public static bool flg_tips;
 		public static bool flg_tips_upd;
-		public static bool[] flg_transit_bgm = new bool[2];
+		public static bool[] flg_transit_bgm = new bool[3];
 		public static bool[] flg_transit_bgm_add;
 		public static bool flg_transit_bgm_upd;
 		public static bool[][] flg_transit_eve = new bool[][] { new bool[1] };

@@ -51,5 +51,25 @@ namespace Tests
 			ClickTips((int)Get("INT_SP_TIPS_BACK1_WIN_X") + 10, (int)Get("INT_SP_TIPS_BACK1_WIN_Y") + 10);
 			Assert.AreEqual(479, Get("int_state"));
 		}
+
+		[Test]
+		public void TrackHeardInPlayUnlocksTheMusicRoomRowThatPlaysIt()
+		{
+			Call("InitializeTipsText");
+			bool[][] eve = (bool[][])Get("flg_transit_eve");
+			bool[][] eveAdd = new bool[eve.Length][];
+			for (int i = 0; i < eve.Length; i++) eveAdd[i] = new bool[eve[i].Length];
+			Set("flg_transit_eve_add", eveAdd);
+			Set("flg_transit_tips_add", new bool[((bool[])Get("flg_transit_tips")).Length]);
+			bool[] heard = new bool[((bool[])Get("flg_transit_bgm")).Length];
+			Set("flg_transit_bgm_add", heard);
+			// Play records a track under its index in the BGM table, as far as the record reaches.
+			int no = Array.IndexOf((string[])Get("str_use_bgm"), "BGM02");
+			if (no < heard.Length) heard[no] = true;
+			Call("CheckUpdGlobalData");
+			// The music room plays the track at the index of the clicked row.
+			Assert.IsTrue(((bool[])Get("flg_sp_use_bgm"))[no]);
+			Assert.AreEqual("BGM02", ((string[][])Get("str_sp_use_bgm"))[no][0]);
+		}
 	}
 }
