@@ -384,8 +384,8 @@ namespace renvinix {
         //既定値設定
         if (int_win_size == 1) str_sel_config_screen = "win_big";
         else if (int_win_size == 2) str_sel_config_screen = "win_small";
-        int_win_posx = 80;
-        int_win_posy = 30;
+        int_win_posx = 30;
+        int_win_posy = 80;
         int_set_vol_bgm = 3;
         SetMaxVolumeBGM(int_set_vol_bgm);
         int_set_vol_se = 4;
