@@ -5,18 +5,12 @@ using Microsoft.DirectX.AudioVideoPlayback;
 using Microsoft.DirectX.Direct3D;
 using NUnit.Framework;
 using renvinix;
+using static Tests.Reach;
 
 namespace Tests
 {
 	public class EndTests
 	{
-		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-
-		static object Call(string name)
-		{
-			return typeof(Program).GetMethod(name, ANY, null, Type.EmptyTypes, null).Invoke(null, null);
-		}
-
 		[Test]
 		public void ProcEndFrom910ReleasesTexturesAndSoundsAndReaches999()
 		{

@@ -3,16 +3,12 @@ using System.IO;
 using System.Reflection;
 using NUnit.Framework;
 using renvinix;
+using static Tests.Reach;
 
 namespace Tests
 {
 	public class ExtrasTests
 	{
-		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-
-		static object Get(string name) { return typeof(Program).GetField(name, ANY).GetValue(null); }
-		static void Set(string name, object value) { typeof(Program).GetField(name, ANY).SetValue(null, value); }
-		static object Call(string name) { return typeof(Program).GetMethod(name, ANY, null, Type.EmptyTypes, null).Invoke(null, null); }
 
 		// Moves the mouse to a design point and runs one pass of the tips list with the left button down.
 		static void ClickTips(int x, int y)

@@ -3,28 +3,12 @@ using System.IO;
 using System.Reflection;
 using NUnit.Framework;
 using renvinix;
+using static Tests.Reach;
 
 namespace Tests
 {
 	public class PlayTests
 	{
-		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-
-		static object Call(string name, params object[] args)
-		{
-			return typeof(Program).GetMethod(name, ANY).Invoke(null, args);
-		}
-
-		static void Set(string name, object value)
-		{
-			typeof(Program).GetField(name, ANY).SetValue(null, value);
-		}
-
-		static object Get(string name)
-		{
-			return typeof(Program).GetField(name, ANY).GetValue(null);
-		}
-
 		// The rows of a shipped script, split and read as LoadTS reads them.
 		static TimeSheet[] ReadScript(string name)
 		{

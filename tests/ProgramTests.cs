@@ -3,19 +3,12 @@ using System.IO;
 using System.Reflection;
 using NUnit.Framework;
 using renvinix;
+using static Tests.Reach;
 
 namespace Tests
 {
 	public class ProgramTests
 	{
-		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-
-		// Calls a static member of Program by name, as the program's own code does.
-		static object Call(string name, params object[] args)
-		{
-			return typeof(Program).GetMethod(name, ANY).Invoke(null, args);
-		}
-
 		[OneTimeSetUp]
 		public void CreateDX()
 		{

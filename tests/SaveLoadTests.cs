@@ -1,56 +1,19 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Reflection.Emit;
 using NUnit.Framework;
 using renvinix;
+using static Tests.Reach;
 
 namespace Tests
 {
 	public class SaveLoadTests
 	{
-		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-
-		static object Call(string name, params object[] args)
-		{
-			return typeof(Program).GetMethod(name, ANY).Invoke(null, args);
-		}
-
-		static void Set(string name, object value)
-		{
-			typeof(Program).GetField(name, ANY).SetValue(null, value);
-		}
-
-		static object Get(string name)
-		{
-			return typeof(Program).GetField(name, ANY).GetValue(null);
-		}
-
 		static object NewPlayInfo()
 		{
 			object pi = Activator.CreateInstance(typeof(Program.PlayInfo));
 			typeof(Program.PlayInfo).GetMethod("Reset").Invoke(pi, null);
 			return pi;
-		}
-
-		// The program keeps its saves beside its entry assembly, which the test domain lacks: an
-		// empty one is run here, in a temporary folder, to become it.
-		static string DatFolder()
-		{
-			if (Assembly.GetEntryAssembly() == null) {
-				string dir = Path.Combine(Path.GetTempPath(), "saveload" + Guid.NewGuid().ToString("N"));
-				Directory.CreateDirectory(dir);
-				AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("entry"), AssemblyBuilderAccess.Save, dir);
-				TypeBuilder tb = ab.DefineDynamicModule("entry", "entry.exe").DefineType("Entry");
-				MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Static | MethodAttributes.Public, typeof(void), Type.EmptyTypes);
-				main.GetILGenerator().Emit(OpCodes.Ret);
-				tb.CreateType();
-				ab.SetEntryPoint(main);
-				ab.Save("entry.exe");
-				AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(dir, "entry.exe"));
-				File.Delete(Path.Combine(dir, "entry.exe"));
-			}
-			return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "/objects/dat";
 		}
 
 		// A slot saved from the play state (save list, state 250) is read back by the load at state

@@ -1,51 +1,14 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Reflection.Emit;
 using NUnit.Framework;
 using renvinix;
+using static Tests.Reach;
 
 namespace Tests
 {
 	public class SettingsTests
 	{
-		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-
-		static object Call(string name, params object[] args)
-		{
-			return typeof(Program).GetMethod(name, ANY).Invoke(null, args);
-		}
-
-		static void Set(string name, object value)
-		{
-			typeof(Program).GetField(name, ANY).SetValue(null, value);
-		}
-
-		static object Get(string name)
-		{
-			return typeof(Program).GetField(name, ANY).GetValue(null);
-		}
-
-		// The program keeps env.dat beside its entry assembly, which the test domain lacks: an
-		// empty one is run here, in a temporary folder, to become it.
-		static string DatFolder()
-		{
-			if (Assembly.GetEntryAssembly() == null) {
-				string dir = Path.Combine(Path.GetTempPath(), "settings" + Guid.NewGuid().ToString("N"));
-				Directory.CreateDirectory(dir);
-				AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("entry"), AssemblyBuilderAccess.Save, dir);
-				TypeBuilder tb = ab.DefineDynamicModule("entry", "entry.exe").DefineType("Entry");
-				MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Static | MethodAttributes.Public, typeof(void), Type.EmptyTypes);
-				main.GetILGenerator().Emit(OpCodes.Ret);
-				tb.CreateType();
-				ab.SetEntryPoint(main);
-				ab.Save("entry.exe");
-				AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(dir, "entry.exe"));
-				File.Delete(Path.Combine(dir, "entry.exe"));
-			}
-			return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "/objects/dat";
-		}
-
 		// Settings left by the settings screen are written to env.dat by CreateConfigData and, at
 		// the next start, LoadConfigFile reads them back and hands them on (volume, text cycle).
 		[Test]

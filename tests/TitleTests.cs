@@ -4,18 +4,12 @@ using System.Reflection;
 using Microsoft.DirectX.AudioVideoPlayback;
 using NUnit.Framework;
 using renvinix;
+using static Tests.Reach;
 
 namespace Tests
 {
 	public class TitleTests
 	{
-		const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
-
-		static object Call(string name)
-		{
-			return typeof(Program).GetMethod(name, ANY, null, Type.EmptyTypes, null).Invoke(null, null);
-		}
-
 		// The window, DX and tables as the program makes them, at the 1280 x 720 scale, with the
 		// menu sounds loaded from the game's own (blank) files.
 		[OneTimeSetUp]
