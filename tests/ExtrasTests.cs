@@ -67,5 +67,36 @@ namespace Tests
 			Assert.IsTrue(((bool[])Get("flg_sp_use_bgm"))[no]);
 			Assert.AreEqual("BGM02", ((string[][])Get("str_sp_use_bgm"))[no][0]);
 		}
+
+		[Test]
+		public void VolumeMarkClickedInTheMusicRoomBringsThePlayingTrackToItsLevel()
+		{
+			object dx = Activator.CreateInstance(typeof(Program).Assembly.GetType("renvinix.DX"));
+			dx.GetType().GetField("dbl_zoom").SetValue(dx, 1.0);
+			string se = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "objects", "se", "e000.dat");
+			var clips = new Microsoft.DirectX.AudioVideoPlayback.Audio[((string[])Get("str_use_se")).Length];
+			for (int i = 0; i < clips.Length; i++) clips[i] = new Microsoft.DirectX.AudioVideoPlayback.Audio(se);
+			dx.GetType().GetField("se").SetValue(dx, clips);
+			var track = new Microsoft.DirectX.AudioVideoPlayback.Audio(se);
+			dx.GetType().GetField("bgm").SetValue(dx, new[] { track });
+			Set("DX", dx);
+			Set("int_set_vol_bgm", 3);
+			Set("int_sp_bgm_vol", 3);
+			Call("SetMaxVolumeBGM", 3);
+			Set("int_sel_sp_bgm_vol", -1);
+			Set("int_play_sp_bgm", 0);
+			Set("str_sp_bgm_play_menu", "play");
+			track.Volume = -1500;
+			track.Play();
+
+			Set("int_mouse_posx", ((int[])Get("INT_SP_BGM_VMARK_INPUT_CUR_X"))[5]);
+			Set("int_mouse_posy", Get("INT_SP_BGM_VMARK_INPUT_CUR_Y"));
+			((bool[])Get("flg_click"))[0] = true;
+			((bool[])Get("flg_clickkeep"))[0] = false;
+			Call("InputSpecialBGM");
+			Assert.AreEqual(5, Get("int_sp_bgm_vol"));
+			for (int i = 0; i < 100; i++) Call("EffBGM_SP");
+			Assert.AreEqual(-3000 + 500 * 5, track.Volume);
+		}
 	}
 }
