@@ -10,7 +10,7 @@ namespace Tests
 	public class PlayTests
 	{
 		// The rows of a shipped script, split and read as LoadTS reads them.
-		static TimeSheet[] ReadScript(string name)
+		internal static TimeSheet[] ReadScript(string name)
 		{
 			string[] rows = Array.FindAll(File.ReadAllLines(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/ts/" + name + ".txt")), r => r != "");
 			TimeSheet[] ts = new TimeSheet[rows.Length - 1];
@@ -35,15 +35,34 @@ namespace Tests
 			Set("int_state", 201);
 			Call("NomalMode");
 			Assert.AreEqual(202, Get("int_state"));
-			Assert.AreEqual(new object[] { 2045, 1, 18, 0, 2045, 2, 9, 0 }, new[] { Get("int_cmd_keep_from_y"), Get("int_cmd_keep_from_d"),
+			Assert.AreEqual(new object[] { 2045, 20, 18, 0, 2045, 21, 9, 0 }, new[] { Get("int_cmd_keep_from_y"), Get("int_cmd_keep_from_d"),
 				Get("int_cmd_keep_from_h"), Get("int_cmd_keep_from_m"), Get("int_cmd_keep_to_y"), Get("int_cmd_keep_to_d"), Get("int_cmd_keep_to_h"), Get("int_cmd_keep_to_m") });
 
-			// A click on the eye-catch shows the whole move: 15 hours, to the 2nd at 9:00.
+			// A click on the eye-catch shows the whole move: 15 hours, to the 21st at 9:00.
 			Set("flg_end_bgwork", true);
 			Set("int_cmd_step", 0);
 			Call("ProcEyechatch");
-			Assert.AreEqual(new object[] { 0, 15, 0, 2, 9, 0 }, new[] { Get("int_cmd_draw_move_d"), Get("int_cmd_draw_move_h"), Get("int_cmd_draw_move_m"),
+			Assert.AreEqual(new object[] { 0, 15, 0, 21, 9, 0 }, new[] { Get("int_cmd_draw_move_d"), Get("int_cmd_draw_move_h"), Get("int_cmd_draw_move_m"),
 				Get("int_cmd_draw_to_d"), Get("int_cmd_draw_to_h"), Get("int_cmd_draw_to_m") });
+		}
+
+		[Test]
+		public void EachShippedStopCodeEndsItsPause()
+		{
+			// A row's stop cell holds its text back for a count of cycles; a code EffText doesn't
+			// know holds it back for good.
+			Call("InitializeVariable");
+			foreach (string ep in (string[])Get("str_ts_name_new"))
+				foreach (TimeSheet row in ReadScript(ep)) {
+					if (row.str_stop_sec == "") continue;
+					Set("DrawPagePass", new[] { row });
+					Set("int_draw_line", 0);
+					Set("flg_end_eff_text_stop", false);
+					Call("EffText");
+					Set("int_cycle_text_eff_stop_cnt", 240);
+					Call("EffText");
+					Assert.IsTrue((bool)Get("flg_end_eff_text_stop"), ep + " " + row.str_txt);
+				}
 		}
 
 		[Test]
