@@ -270,6 +270,7 @@ namespace renvinix
 		{
 			Surface sfc = tex.GetSurfaceLevel(0); 
 			SurfaceDescription dsc = sfc.Description; 
+			sfc.Dispose();
 			x = dsc.Width; 
 			y = dsc.Height;	 
 		}

@@ -284,6 +284,11 @@ namespace Microsoft.DirectX.Direct3D
 		{
 			get { return dsc; }
 		}
+
+		// Holds no device reference here, so there is nothing to release.
+		public void Dispose()
+		{
+		}
 	}
 
 	public struct SurfaceDescription
