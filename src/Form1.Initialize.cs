@@ -78,7 +78,7 @@ namespace renvinix
                         if (!flg_end_eff_cha)
                         {
                             PrevInfo.alpha_cha[m]
-                            -= (int)Math.Round(PrevInfo.alpha_cha_add[m] * 2 * (PrevInfo.alpha_cha_end[m] / 255.0));
+                            -= Math.Max(1, (int)Math.Round(PrevInfo.alpha_cha_add[m] * 2 * (PrevInfo.alpha_cha_end[m] / 255.0)));
                             if (PrevInfo.alpha_cha[m] < 0) PrevInfo.alpha_cha[m] = 0;
                         }
                         else
@@ -103,7 +103,7 @@ namespace renvinix
                         // No incoming character stands at this position, so this one fades out
                         // with the same doubled step, clamped so that alpha never goes below 0.
                         PrevInfo.alpha_cha[m]
-                        -= (int)Math.Round(PrevInfo.alpha_cha_add[m] * 2 * (PrevInfo.alpha_cha_end[m] / 255.0));
+                        -= Math.Max(1, (int)Math.Round(PrevInfo.alpha_cha_add[m] * 2 * (PrevInfo.alpha_cha_end[m] / 255.0)));
                         if (PrevInfo.alpha_cha[m] < 0) PrevInfo.alpha_cha[m] = 0;
                     }
                     else
@@ -153,7 +153,7 @@ namespace renvinix
                 {
                     // FO fades an incoming character out with the same doubled step used for
                     // outgoing slots, clamped at 0.
-                    DrawInfo.alpha_cha[m] -= (int)Math.Round(DrawInfo.alpha_cha_add[m] * 2 * (DrawInfo.alpha_cha_end[m] / 255.0));
+                    DrawInfo.alpha_cha[m] -= Math.Max(1, (int)Math.Round(DrawInfo.alpha_cha_add[m] * 2 * (DrawInfo.alpha_cha_end[m] / 255.0)));
                     if (DrawInfo.alpha_cha[m] < 0) DrawInfo.alpha_cha[m] = 0;
                 }
                 else
