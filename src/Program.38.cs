@@ -34,7 +34,6 @@ namespace renvinix
 		public enum en_KEY_STATE { ENTER = 13, ESC = 27, PGUP = 33, PGDN = 34, LEFT = 37, UP = 38, RIGHT = 39, DOWN = 40 }
 		public enum en_MOUSE_STATE { LEFT = 0, RIGHT = 1, WHEEL_P = 0, WHEEL_M = 1 }
 		public enum D3DColorType { MIN_R = 0, MIN_G = 0, MIN_B = 0, MIN_WH = 0, MA2_R = 200, MA2_G = 200, MA2_B = 200, MAX_R = 255, MAX_G = 255, MAX_B = 255, DEF_WH = 255 }
-		public enum STATE { STATE_VIEW_GALLERY_CONFIRM = 481, STATE_VIEW_GALLERY_FADEIN = 482, STATE_VIEW_GALLERY_FADEOUT = 483, STATE_MOVIE_GALLERY_CONFIRM = 484, STATE_SP_BGM_GALLERY_CONFIRM = 485 }
 
 		/// <summary>Creates the window, the DirectX object and the tables the loop starts from, at state 0.</summary>
 		private static void InitializeVariable()
