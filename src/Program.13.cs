@@ -811,7 +811,7 @@ namespace renvinix
                     // The next column starts one full column width plus the gap later, so columns
                     // line up across rows whatever each cell holds.
                     last_posx += max_item_byte[k];
-                    last_posx += ConvWinSize_I2I(item_space);
+                    last_posx += item_space;
                 }
                 last_posy += space;
             }
