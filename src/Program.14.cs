@@ -492,11 +492,12 @@ namespace renvinix {
                     }
                     else {
                         // Right from the last cell of a row (column 3, or column 1 on row 12) goes
-                        // to the back button. Otherwise the selection moves to index + 1. Unlike
-                        // the other directions, this path does not clear the old cell's highlight
-                        // flag itself.
+                        // to the back button. Otherwise the selection moves to index + 1. As in
+                        // the other directions, this path clears the old cell's highlight flag
+                        // itself.
                         if (int_sel_sp_eve_col == 3 || (int_sel_sp_eve_row == 12 && int_sel_sp_eve_col == 1)) { new_mouse_posx = sp_bgi_btn_back_input_cur_x; new_mouse_posy = sp_bgi_btn_back_input_cur_y; }
                         else {
+                            flg_sp_bgi_sel_fi[int_sel_sp_eve_pic] = false;
                             int per_bgi_data_no = int_sel_sp_eve_pic + 1;
                             new_mouse_posx = sp_bgi_frame_input_cur_x[per_bgi_data_no];
                             new_mouse_posy = sp_bgi_frame_input_cur_y[per_bgi_data_no] + int_scr_draw_st_move_y;
