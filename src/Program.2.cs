@@ -445,7 +445,7 @@ namespace renvinix {
 							int X, Y, Z;
 							X = int_mouse_posx - (sss_arc_circle_X + int_plus_x);
 							X *= X;
-							Y = int_mouse_posy - (sss_arc_circle_Y + int_plus_x);
+							Y = int_mouse_posy - sss_arc_circle_Y;
 							Y *= Y;
 							Z = sss_arc_circle_R * sss_arc_circle_R;
 							// Compares squared distances to avoid a square root. For example, an
