@@ -890,13 +890,6 @@ namespace renvinix
 				y_tex -= Program.ConvWinSizeFont(fontsize);
 			}
 
-			int fsx = 0;
-			int fsy = 0;
-			if(flg_full_screen)
-			{
-				fsx = (MainForm.ClientSize.Width - ConvWinSize_I2I(1280)) / 2;
-				fsy = (MainForm.ClientSize.Height - ConvWinSize_I2I(720))  / 2;
-			}
 			int size_x = 0;
 			int size_y = 0;
 			int size_w = 0;
@@ -932,7 +925,7 @@ namespace renvinix
 				                      Program.int_sizex_tex_sys[an_no],
 				                      size_x,size_y,
 				                      size_w,size_h,
-				                      fsx+texw1_4,fsy+y_tex,
+				                      texw1_4,y_tex,
 				                      fntsize,fntsize,
 				                      Color.White,1);
 			}
