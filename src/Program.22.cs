@@ -27,6 +27,7 @@ namespace renvinix
                 // Holds one alpha per line index, filled from int_text_alpha as each line is
                 // reached.
                 int[] cnt_alpha = new int[int_draw_line+1]; // 透過度
+                int[] draw_posx = new int[int_draw_line+1]; // 描画X位置
                 for (int cnt=0;cnt <= int_draw_line;cnt++)
                 {
                     // Empty or null entries are skipped entirely, so no position is computed or
@@ -148,6 +149,10 @@ namespace renvinix
                     {
                         tmp = 0;
                         tmp = DrawPagePass[cnt - 1].int_txt_posx;
+                        if (tmp == -4108 || tmp == -4152)
+                        {
+                            tmp = draw_posx[cnt - 1];
+                        }
                         tmp += GetByteText(DrawPagePass[cnt - 1].str_txt) * (ConvWinSizeFont((int)DrawPagePass[cnt - 1].dbl_txt_size) / 2);
                         DrawPagePass[cnt].int_txt_posx = (int)tmp;
                         pos_y = DrawPagePass[cnt].int_txt_posx;
@@ -182,6 +187,7 @@ namespace renvinix
                         DrawPagePass[cnt].int_txt_posx = pos_y;
                     }
                     cnt_alpha[cnt] = int_text_alpha[cnt];
+                    draw_posx[cnt] = pos_y;
 
                     // Ruby goes int_h above the text row at the same x, with the same rule as the
                     // text: earlier lines are whole, and the last line is whole only when
