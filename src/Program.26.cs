@@ -306,7 +306,7 @@ namespace renvinix {
 						// The scroll amount is the negated distance from the row to the band edge
 						// it crossed. Example: a row at Y 900 with a band bottom of 600 gives
 						// tmp_v -300, and the cursor is placed at 600.
-						int tmp_v = INT_SP_BGM_NAME_INPUT_CUR_Y[tmp_no] - tmp_pos;
+						int tmp_v = INT_SP_BGM_NAME_INPUT_CUR_Y[int_row] - tmp_pos;
 						tmp_v *= -1;
 						ScrollPos_DRAW(Program.INT_SCR_BGM_ST_Y_MAX, tmp_v);
 					}
