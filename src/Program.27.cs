@@ -708,7 +708,7 @@ namespace renvinix {
                 // The first letter picks the field. P drops its letter, while S, A and D keep the
                 // whole token. Anything else becomes the effect, and a later token of the same
                 // kind replaces an earlier one.
-                string str = s.Substring(0, 1);
+                string str = s.Length > 0 ? s.Substring(0, 1) : "";
                 if (str == "P")
                   priori = s.Replace("P", "");
                 else if (str == "S")
