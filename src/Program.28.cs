@@ -781,7 +781,6 @@ namespace renvinix {
                 if (up) pos_mov -= cnt;
                 else pos_mov += cnt;
                 if (pos_mov < 0) pos_mov = 0;
-                else if (pos_mov > flg_sp_use_bgm.Length - 1) pos_mov = flg_sp_use_bgm.Length - 1;
                 else if (pos_mov > flg_transit_tips.Length - 1) pos_mov = flg_transit_tips.Length - 1;
                 // 選択アイテムの取得
                 int pos = pos_mov;
