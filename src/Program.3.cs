@@ -249,9 +249,8 @@ namespace renvinix {
                 r = 5;
             }
             // スペースキー
-            else if (flg_keys[32]) {
-                // The space branch reads only the key's live flag and does not test its keep
-                // entry.
+            else if (flg_keys[32] && !flg_keyskeep[32]) {
+                // The space branch tests its keep entry like the other keys.
                 flg_keyskeep[32] = true;
                 r = 6;
             }
