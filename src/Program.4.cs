@@ -445,32 +445,32 @@ namespace renvinix
             int j, temp;
 
             // Shuffles four index orders in place, walking from the end and swapping each slot
-            // with one chosen by Random.Next(i), which returns 0 to i - 1 (0 when i is 0). All
+            // with one chosen by Random.Next(i + 1), which returns 0 to i. All
             // four loops take their count from int_ran_fi_circle_d.Length, so the other three
             // arrays need at least that many elements. These orders decide which dots appear first
             // in FI-line2.
             length = int_ran_fi_circle_d.Length;
 
             for (int i = length - 1; i >= 0; i--){
-              j = ran_circle_d.Next(i);
+              j = ran_circle_d.Next(i + 1);
               temp = int_ran_fi_circle_d[i];
               int_ran_fi_circle_d[i] = int_ran_fi_circle_d[j];
               int_ran_fi_circle_d[j] = temp;
             }
             for (int i = length - 1; i >= 0; i--){
-              j = ran_circle_h.Next(i);
+              j = ran_circle_h.Next(i + 1);
               temp = int_ran_fi_circle_h1[i];
               int_ran_fi_circle_h1[i] = int_ran_fi_circle_h1[j];
               int_ran_fi_circle_h1[j] = temp;
             }
             for (int i = length - 1; i >= 0; i--){
-              j = ran_circle_h.Next(i);
+              j = ran_circle_h.Next(i + 1);
               temp = int_ran_fi_circle_h2[i];
               int_ran_fi_circle_h2[i] = int_ran_fi_circle_h2[j];
               int_ran_fi_circle_h2[j] = temp;
             }
             for (int i = length - 1; i >= 0; i--){
-              j = ran_circle_d.Next(i);
+              j = ran_circle_d.Next(i + 1);
               temp = int_ran_fi_circle_m[i];
               int_ran_fi_circle_m[i] = int_ran_fi_circle_m[j];
               int_ran_fi_circle_m[j] = temp;
