@@ -13,6 +13,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -473,7 +474,7 @@ namespace renvinix
                                     // pattern, and a date that does not match throws. With >=, a
                                     // tie goes to the slot scanned later, so among equal dates the
                                     // highest ts and ep win.
-                                    if (DateTime.ParseExact(SDkeep[num].date, "yyyy/MM/dd HH:mm:ss", null) >= DateTime.ParseExact(wk_latest_date, "yyyy/MM/dd HH:mm:ss", null))
+                                    if (DateTime.ParseExact(SDkeep[num].date, "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) >= DateTime.ParseExact(wk_latest_date, "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture))
                                     {
                                         int_open_save_tab = ts;
                                         int_new_save_data = ep;

@@ -8,6 +8,7 @@
  * share, kept between 0 and 255.
  */
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace renvinix
@@ -395,8 +396,8 @@ namespace renvinix
                                     // ParseExact throws FormatException when a stored date does
                                     // not match the pattern exactly, for example when the seconds
                                     // are missing.
-                                    if (DateTime.ParseExact(SDkeep[ss_no].date, "yyyy/MM/dd HH:mm:ss", null) >=
-                                        DateTime.ParseExact(dt_wk, "yyyy/MM/dd HH:mm:ss", null))
+                                    if (DateTime.ParseExact(SDkeep[ss_no].date, "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) >=
+                                        DateTime.ParseExact(dt_wk, "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture))
                                     {
                                         int_open_save_tab = i;
                                         int_new_save_data = j;
@@ -832,8 +833,8 @@ namespace renvinix
                                     // no change, the slot keeps its own ts.
                                     int_save_data_ep_day[ss_no] = SDkeep[ss_no].cmd_to_d;
 
-                                    if (DateTime.ParseExact(SDkeep[ss_no].date, "yyyy/MM/dd HH:mm:ss", null) >=
-                                        DateTime.ParseExact(dt_wk, "yyyy/MM/dd HH:mm:ss", null))
+                                    if (DateTime.ParseExact(SDkeep[ss_no].date, "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) >=
+                                        DateTime.ParseExact(dt_wk, "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture))
                                     {
                                         int_open_save_tab = i;
                                         int_new_save_data = j;
