@@ -33,6 +33,7 @@ namespace renvinix {
             int_set_line = SD[num].int_set_line;
             int_draw_line = SD[num].int_draw_line;
             int_draw_char = SD[num].int_draw_char;
+            int_draw_char_ruby = SD[num].int_draw_char_ruby;
             flg_draw_end_line = SD[num].flg_draw_end_line;
             flg_split_ts = SD[num].flg_split_ts;
             //テキスト関連
@@ -362,11 +363,10 @@ namespace renvinix {
             // The .tmp written by DecodeTextFile is opened, deserialized and closed before it is
             // deleted.
             FileStream fs = new FileStream(file + ".tmp", FileMode.Open);
-            SaveData sd = (SaveData)serializer.Deserialize(fs);
-            fs.Close();
-            
+            SaveData sd;
+            try { sd = (SaveData)serializer.Deserialize(fs); }
             //一時ファイルを削除
-            File.Delete(file + ".tmp");
+            finally { fs.Close(); File.Delete(file + ".tmp"); }
 
             return sd;
         }
@@ -499,11 +499,10 @@ namespace renvinix {
             // The decoded .tmp must exist when the stream opens.
             XmlSerializer serializer = new XmlSerializer(typeof(ConfigData));
             FileStream fs = new FileStream(file + ".tmp", FileMode.Open);
-            ConfigData cd = (ConfigData)serializer.Deserialize(fs);
-            fs.Close();
-            
+            ConfigData cd;
+            try { cd = (ConfigData)serializer.Deserialize(fs); }
             //一時ファイルを削除
-            File.Delete(file + ".tmp");
+            finally { fs.Close(); File.Delete(file + ".tmp"); }
 
             flg_full_screen = cd.full_screen;
 
@@ -587,11 +586,10 @@ namespace renvinix {
             // The decoded file is deserialized, closed, then deleted.
             XmlSerializer serializer = new XmlSerializer(typeof(GlobalData));
             FileStream fs = new FileStream(file + ".tmp", FileMode.Open);
-            GlobalData gd = (GlobalData)serializer.Deserialize(fs);
-            fs.Close();
-            
+            GlobalData gd;
+            try { gd = (GlobalData)serializer.Deserialize(fs); }
             //一時ファイルを削除
-            File.Delete(file + ".tmp");
+            finally { fs.Close(); File.Delete(file + ".tmp"); }
 
             // The arrays are assigned from the deserialized object, not copied.
             Global.transit_ep = gd.transit_ep;
@@ -644,6 +642,7 @@ namespace renvinix {
                         break;
                     } else if (i == Global.transit_ep.Length - 1) {
                         MessageBox.Show("objects/dat/glb.dat に" + INT_GLOBAL_EP_COUNT + "100以上のEP履歴があります。\n上書き不能な為、物理削除してください。");
+                        return;
                     }
                 }
             }
