@@ -162,8 +162,8 @@ namespace renvinix
             )
             {
                 // With flg_load false, this area still ends the chain. No fade is applied and
-                // str_sel_title_menu keeps whatever it held before, so resting the pointer here
-                // neither highlights nor clears anything.
+                // str_sel_title_menu is cleared, so resting the pointer here highlights nothing
+                // and a click or Enter confirms nothing.
                 if (flg_load)
                 {
                     int_alpha_title_menu1[0] = ChangeAlpha(int_alpha_title_menu1[0], int_title_menu_sp * -1 * 2);
@@ -184,6 +184,10 @@ namespace renvinix
                         PlaySound(1, GetFileElementNum(str_use_se, "SE90"));
                     }
                 }
+                else
+                {
+                    str_sel_title_menu = "";
+                }
             }
             else if
             (
@@ -197,7 +201,7 @@ namespace renvinix
             )
             {
                 // The same gating as load, using flg_special: while the flag is false, a hit here
-                // is swallowed with no fade and no change of selection.
+                // is swallowed with no fade and the selection is cleared.
                 if (flg_special)
                 {
                     int_alpha_title_menu1[0] = ChangeAlpha(int_alpha_title_menu1[0], int_title_menu_sp * 2);
@@ -217,6 +221,10 @@ namespace renvinix
 
                         PlaySound(1, GetFileElementNum(str_use_se, "SE90"));
                     }
+                }
+                else
+                {
+                    str_sel_title_menu = "";
                 }
             }
             else if
