@@ -32,6 +32,7 @@ namespace renvinix
         private static void DrawTransitText(int page)
         {
             // 文章を描く
+            int last_xplus_ = 0;
             for (int s = 0; s < TransitPage[page].Length; s++)
             {
                 // Only rows whose str_txt equals "" are skipped here. A null str_txt still reaches
@@ -251,6 +252,8 @@ namespace renvinix
                     {
                         double cplus_ = 0;
                         cplus_ = TransitPage[page][s - 1].int_txt_posx;
+                        if (cplus_ == -4108 || cplus_ == -4152)
+                            cplus_ = last_xplus_;
                         cplus_ += GetByteText(TransitPage[page][s - 1].str_txt) * (ConvWinSizeFont((int)TransitPage[page][s - 1].dbl_txt_size) / 2);
                         TransitPage[page][s].int_txt_posx = (int)cplus_;
                         xplus = TransitPage[page][s].int_txt_posx;
@@ -287,6 +290,8 @@ namespace renvinix
                         xplus = yplus + (int)tlc2_;
                         TransitPage[page][s].int_txt_posx = xplus;
                     }
+
+                    last_xplus_ = xplus;
 
                     // 描画
                     if (TransitPage[page][s].str_ruby.Length > 0)
