@@ -483,6 +483,7 @@ namespace renvinix
 							flg_sel_save = false;
 							flg_sel_cancel = false;
 							str_sel_config_screen = "";
+							str_sel_config_skip = "";
 							str_sel_config_volume = "";
 							int_sel_config_vol_bgm = -1;
 							int_sel_config_vol_se = -1;
@@ -680,6 +681,7 @@ namespace renvinix
 							flg_sel_save = false;
 							flg_sel_cancel = false;
 							str_sel_config_screen = "";
+							str_sel_config_skip = "";
 							str_sel_config_speed = "";
 							int_sel_config_text_sp = -1;
 							int_sel_config_auto_sp = -1;
