@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Microsoft.DirectX.AudioVideoPlayback;
 using NUnit.Framework;
 using renvinix;
 using static Tests.Reach;
@@ -44,6 +45,30 @@ namespace Tests
 			Call("GetGlobalData");
 
 			Assert.AreEqual(new object[] { true, false, true }, new[] { Get("flg_flag"), Get("flg_tips"), Get("flg_special") });
+		}
+
+		// The pointer leaves a skip option for the speed row's label: a click there changes no skip
+		// mode.
+		[Test]
+		public void AClickOnTheSpeedRowAfterASkipOptionKeepsTheSkipMode()
+		{
+			Call("InitializeVariable");
+			object dx = Get("DX");
+			dx.GetType().GetField("dbl_zoom").SetValue(dx, 1.0);
+			Audio[] se = new Audio[((string[])Get("str_use_se")).Length];
+			for (int i = 0; i < se.Length; i++)
+				se[i] = new Audio(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/se/e000.dat"));
+			dx.GetType().GetField("se").SetValue(dx, se);
+			Set("flg_skip_all", false);
+			Program.int_mouse_posx = 700;
+			Program.int_mouse_posy = 200;
+			Call("InputSettingConfig");
+			Program.int_mouse_posx = 200;
+			Program.int_mouse_posy = 450;
+			Program.flg_click[0] = true;
+			Program.flg_clickkeep[0] = false;
+			Call("InputSettingConfig");
+			Assert.AreEqual(false, Get("flg_skip_all"));
 		}
 	}
 }

@@ -53,5 +53,21 @@ namespace Tests
 			ClickAt(760, 420);
 			Assert.AreEqual(123, Program.int_state);
 		}
+
+		// With no save, the load entry is locked: a click on it, even just after the pointer rested
+		// on start, leaves the menu as it is.
+		[Test]
+		public void ALockedLoadEntryConfirmsNothing()
+		{
+			Program.flg_load = false;
+			Program.int_state = 123;
+			Program.int_loop_state = 1;
+			Program.int_mouse_posx = 640;
+			Program.int_mouse_posy = 420;
+			Program.flg_click[0] = false;
+			Call("Title");
+			ClickAt(640, 476);
+			Assert.AreEqual(123, Program.int_state);
+		}
 	}
 }
