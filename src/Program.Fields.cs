@@ -3,7 +3,7 @@
  * eye-catch (date move) animation, save/load rows, settings and the extras screens. Arrays whose
  * length the code fixes by its indexes are created here; those the code allocates itself stay
  * null. The resource use flags (flg_use_*) and texture size tables (int_size*) follow the str_use_*
- * tables of Program.37.cs in length and are created by InitializeVariable.
+ * tables of Program.ResourceNames.cs in length and are created by InitializeVariable.
  */
 using System;
 
