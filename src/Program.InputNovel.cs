@@ -161,7 +161,7 @@ namespace renvinix
                     {
                         // Wheel flags have no latch. The flag is cleared here so each wheel event
                         // is handled once, and int_wheel_cnt[1] counts the handled events.
-                        flg_wheel[1] = false;//#2
+                        flg_wheel[1] = false;
                         int_wheel_cnt[1]++;
                         //---- オートテキストをキャンセル
                         if (flg_auto == true) flg_auto = false;
@@ -276,7 +276,7 @@ namespace renvinix
                         int_mouse_posx_keep = int_mouse_posx;
                         int_mouse_posy_keep = int_mouse_posy;
                     }
-                    else if (flg_wheel[0] == true)//#2
+                    else if (flg_wheel[0] == true)
                     {
                         // Wheel slot 0 is consumed like slot 1 and counted in int_wheel_cnt[0],
                         // but it is not blocked by key 17.
@@ -284,7 +284,7 @@ namespace renvinix
                         int_wheel_cnt[0]++;
 
                         //---- マウスホイール  上 act_backフォーム起動
-                        if (flg_can_input == true)//#2
+                        if (flg_can_input == true)
                         {
                             int_mouse_posx_keep = int_mouse_posx;
                             int_mouse_posy_keep = int_mouse_posy;
@@ -463,7 +463,7 @@ namespace renvinix
                             PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
                         }
                     }
-                    else if (flg_keys[65] == true && flg_keyskeep[65] == false)// #2
+                    else if (flg_keys[65] == true && flg_keyskeep[65] == false)
                     {
                         // Toggles auto play regardless of flg_can_input, and starting it sets
                         // int_alpha_auto to 255. Any advancing input above cancels auto play
@@ -573,7 +573,7 @@ namespace renvinix
                         flg_skip_btn = false;
                     }
                 }
-                else if (int_state >= 231 && int_state <= 237)//#2 #49 ADD
+                else if (int_state >= 231 && int_state <= 237)
                 {
                     //--選択肢が変更された場合、自動スキップとスキップボタンを解除
                     if (flg_skip == true) flg_skip = false;
@@ -632,7 +632,7 @@ namespace renvinix
                         {
                             // When bands overlap, the last matching line in the walk sets
                             // str_sel_no.
-                            str_sel_no = DrawPagePass[int_loop].str_select_num;//#2 ADD カソール移動用の選択肢番号格納
+                            str_sel_no = DrawPagePass[int_loop].str_select_num;//カソール移動用の選択肢番号格納
                             //---- クリック
                             if (flg_click[0] == true && flg_clickkeep[0] == false)
                             {
@@ -649,7 +649,7 @@ namespace renvinix
                                     if (!flg_draw_text)
                                     {
                                         if (DrawPagePass[int_draw_line].flg_txtwin)
-                                            flg_draw_text_win = true;//#49 ADD
+                                            flg_draw_text_win = true;
 
                                         flg_draw_text = true;
                                     }
@@ -671,7 +671,7 @@ namespace renvinix
                                     if (!flg_draw_text)
                                     {
                                         if (DrawPagePass[int_draw_line].flg_txtwin)
-                                            flg_draw_text_win = true;//#49 ADD
+                                            flg_draw_text_win = true;
 
                                         flg_draw_text = true;
                                     }
@@ -711,7 +711,7 @@ namespace renvinix
                         else
                         {
                             //-----選択肢の処理　カーソル移動-----
-                            if (str_sel_no == "")//#2 カーソル移動用に追加
+                            if (str_sel_no == "")//カーソル移動用に追加
                             {
                                 // With nothing hovered, key 38 starts from the choice of the last
                                 // line and moves the pointer onto the first line that carries that
@@ -789,7 +789,7 @@ namespace renvinix
                                 // it meets, and the next line visited with another number belongs
                                 // to the previous choice.
                                 j = false;
-                                bool is_found = false;//#2 カーソル位置検索フラグ
+                                bool is_found = false;//カーソル位置検索フラグ
                                 x_return = draw_mx2;
                                 y_return = draw_by + draw_mx + draw_ym;
                                 if (int_win_size == 2) y_return = y_return - 13;
@@ -813,7 +813,7 @@ namespace renvinix
                                                 // The forward walk meets the new number at index k
                                                 // at the latest, so is_found is set whenever a
                                                 // previous choice exists.
-                                                is_found = true;//#2
+                                                is_found = true;
                                                 if (DrawPagePass[i].int_txt_posx == -4108)
                                                 {
                                                     x_return = ConvWinSize_I2I(640);
@@ -853,8 +853,8 @@ namespace renvinix
                                     }
                                 }
 
-                                // カーソル未移行時に対応//#2 
-                                if(!is_found)//#2
+                                // カーソル未移行時に対応
+                                if(!is_found)
                                 {
                                     //---- カーソル移動位置 初期化
                                     str_sel_no = DrawPagePass[int_draw_line].str_select_num;
@@ -927,7 +927,7 @@ namespace renvinix
                         else
                         {
                             //-----選択肢の処理-----
-                            if (str_sel_no == "")//#2
+                            if (str_sel_no == "")
                             {
                                 str_sel_no = DrawPagePass[0].str_select_num;
                                 i = 0;
@@ -971,7 +971,7 @@ namespace renvinix
                                 // becomes the next choice, with the pointer placed on that very
                                 // line.
                                 j = false;
-                                bool is_found = false;//#2 カーソル位置検索フラグ
+                                bool is_found = false;//カーソル位置検索フラグ
                                 x_return = draw_mx2;
                                 y_return = draw_by + draw_mx + draw_ym;
                                 if (int_win_size == 2) y_return = y_return - 13;
@@ -984,7 +984,7 @@ namespace renvinix
                                     else if (j)
                                     {
                                         str_sel_no = DrawPagePass[i].str_select_num;
-                                        is_found = true;//#2
+                                        is_found = true;
                                         if (DrawPagePass[i].int_txt_posx == -4108)
                                         {
                                             x_return = ConvWinSize_I2I(640);
@@ -1097,7 +1097,7 @@ namespace renvinix
                             PlaySound(1, GetFileElementNum(str_use_se, "SE94"));
                         }
                     }
-                    else if (flg_wheel[0] == true)//#2
+                    else if (flg_wheel[0] == true)
                     {
                         // Wheel slot 0 and key 33 open the backlog as in the text state but set
                         // int_draw_cursor_cnt to 0. They reset only the frame and bar alphas and
@@ -1105,7 +1105,7 @@ namespace renvinix
                         flg_wheel[0] = false;
                         int_wheel_cnt[0]++;
                         //---- マウスホイール  上 act_backフォーム起動
-                        if (flg_can_input == true)//#2
+                        if (flg_can_input == true)
                         {
                             int_draw_cursor_cnt = 0;
                             int_mouse_posx_keep = int_mouse_posx;
@@ -1147,7 +1147,7 @@ namespace renvinix
 
                                     flg_mov_scr_bar = true;
                                     flg_mov_scr_bar_auto = false;
-                                    flg_wheel_scr_bar = true;//#2
+                                    flg_wheel_scr_bar = true;
                                     ScrollRate(int_scr_draw_pos_rate_change, 0);
 
                                     //---- スクロールバーのアルファ値
@@ -1200,7 +1200,7 @@ namespace renvinix
 
                                     flg_mov_scr_bar = true;
                                     flg_mov_scr_bar_auto = false;
-                                    flg_wheel_scr_bar = true;//#2
+                                    flg_wheel_scr_bar = true;
                                     ScrollRate(int_scr_draw_pos_rate_change, 0);
 
                                     //---- スクロールバーのアルファ値
