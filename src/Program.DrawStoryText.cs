@@ -129,17 +129,15 @@ namespace renvinix
                         }
                     }
 
-                    // pos_x holds the vertical coordinate and pos_y the horizontal one, so they
-                    // are passed to DrawTextPos as (pos_y, pos_x).
-                    int pos_x = int_y;
-                    int pos_y = ConvWinSize_I2I(640);
+                    int pos_y = int_y;
+                    int pos_x = ConvWinSize_I2I(640);
                     int rub_size = ConvWinSizeFont(28);
                     // This is the left edge of a 30-cell-wide column centred on scaled 640. With
                     // rub_size 28 it is 640 - 28*30/2 = 220.
-                    pos_y -= rub_size * 30 / 2; // 専用
+                    pos_x -= rub_size * 30 / 2; // 専用
 
                     // tmp_pos_x keeps that left edge for the cell-based alignments below.
-                    int tmp_pos_x = pos_y;
+                    int tmp_pos_x = pos_x;
                     double tmp;
                     // A segment that does not start a new row begins where the previous entry
                     // ended. That is the previous x plus its GetByteText count times half its font
@@ -155,25 +153,25 @@ namespace renvinix
                         }
                         tmp += GetByteText(DrawPagePass[cnt - 1].str_txt) * (ConvWinSizeFont((int)DrawPagePass[cnt - 1].dbl_txt_size) / 2);
                         DrawPagePass[cnt].int_txt_posx = (int)tmp;
-                        pos_y = DrawPagePass[cnt].int_txt_posx;
+                        pos_x = DrawPagePass[cnt].int_txt_posx;
                     }
                     else if (DrawPagePass[cnt].int_txt_posx == -4108) // センター
                     {
-                        pos_y = ConvWinSize_I2I(640);
+                        pos_x = ConvWinSize_I2I(640);
                         int tmp_move = GetByteText(DrawPagePass[cnt].str_txt);
                         int tmp_size = ConvWinSizeFont((int)DrawPagePass[cnt].dbl_txt_size) / 2;
-                        pos_y -= tmp_move * tmp_size / 2;
+                        pos_x -= tmp_move * tmp_size / 2;
                     }
                     else if (DrawPagePass[cnt].int_txt_posx == -4152) // 右寄せ
                     {
                         int tmp_size_x = rub_size * 29;
                         double tmp_size_x2 = tmp_size_x / 19d;
                         double tmp_size_x3 = tmp_size_x2 * DrawPagePass[cnt].int_text_st_cel;
-                        pos_y = tmp_pos_x + (int)tmp_size_x3;
+                        pos_x = tmp_pos_x + (int)tmp_size_x3;
                         int tmp_move = GetByteText(DrawPagePass[cnt].str_txt);
                         int tmp_size = ConvWinSizeFont((int)DrawPagePass[cnt].dbl_txt_size) / 2;
-                        pos_y -= tmp_move * tmp_size;
-                        pos_y += tmp_size * 2;
+                        pos_x -= tmp_move * tmp_size;
+                        pos_x += tmp_size * 2;
                     }
                     else
                     {
@@ -183,11 +181,11 @@ namespace renvinix
                         int tmp_size_x = rub_size * 29;
                         double tmp_size_x2 = tmp_size_x / 19d;
                         double tmp_size_x3 = tmp_size_x2 * DrawPagePass[cnt].int_text_st_cel;
-                        pos_y = tmp_pos_x + (int)tmp_size_x3; // HD解像度用計算
-                        DrawPagePass[cnt].int_txt_posx = pos_y;
+                        pos_x = tmp_pos_x + (int)tmp_size_x3; // HD解像度用計算
+                        DrawPagePass[cnt].int_txt_posx = pos_x;
                     }
                     cnt_alpha[cnt] = int_text_alpha[cnt];
-                    draw_posx[cnt] = pos_y;
+                    draw_posx[cnt] = pos_x;
 
                     // Ruby goes int_h above the text row at the same x, with the same rule as the
                     // text: earlier lines are whole, and the last line is whole only when
@@ -196,7 +194,7 @@ namespace renvinix
                     {
                         if (DrawPagePass[cnt].str_ruby.Length > 0)
                         {
-                            DrawTextPos(font_ruby, int_h, pos_y, pos_x - int_h, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_ruby, 1);
+                            DrawTextPos(font_ruby, int_h, pos_x, pos_y - int_h, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_ruby, 1);
                         }
                     }
                     else
@@ -205,7 +203,7 @@ namespace renvinix
                         {
                             if (DrawPagePass[cnt].str_ruby.Length > 0)
                             {
-                                DrawTextPos(font_ruby, int_h, pos_y, pos_x - int_h, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_ruby, 1);
+                                DrawTextPos(font_ruby, int_h, pos_x, pos_y - int_h, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_ruby, 1);
                             }
                         }
                         else if (DrawPagePass[cnt].str_ruby.Length > 0)
@@ -217,15 +215,15 @@ namespace renvinix
                             {
                                 int_draw_char_ruby = DrawPagePass[cnt].str_ruby.Length;
                             }
-                            DrawTextEndLine(font_ruby, int_h, pos_y, pos_x - int_h, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_ruby.Substring(0, int_draw_char_ruby), int_draw_char_ruby, "");
+                            DrawTextEndLine(font_ruby, int_h, pos_x, pos_y - int_h, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_ruby.Substring(0, int_draw_char_ruby), int_draw_char_ruby, "");
                         }
                     }
 
                     // The shadow sits one pixel right and down in black. Its alpha is the line
                     // alpha minus 127, clamped at 0: 255 gives 128, 200 gives 73, and any alpha of
                     // 127 or less gives an invisible shadow.
-                    int tmp_xx = pos_y + 1;
-                    int tmp_yy = pos_x + 1;
+                    int tmp_xx = pos_x + 1;
+                    int tmp_yy = pos_y + 1;
                     int tmp_aa = 128 - (255 - cnt_alpha[cnt]);
                     if (tmp_aa < 0)
                     {
@@ -267,7 +265,7 @@ namespace renvinix
                     {
                         if (DrawPagePass[cnt].str_txt.Length > 0)
                         {
-                            DrawTextPos(font, textsize, pos_y, pos_x, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_txt, 1);
+                            DrawTextPos(font, textsize, pos_x, pos_y, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_txt, 1);
                         }
                     }
                     else
@@ -276,7 +274,7 @@ namespace renvinix
                         {
                             if (DrawPagePass[cnt].str_txt.Length > 0)
                             {
-                                DrawTextPos(font, textsize, pos_y, pos_x, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_txt, 1);
+                                DrawTextPos(font, textsize, pos_x, pos_y, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_txt, 1);
                             }
                         }
                         else if (DrawPagePass[cnt].str_txt.Length > 0)
@@ -285,7 +283,7 @@ namespace renvinix
                             {
                                 int_draw_char = DrawPagePass[cnt].str_txt.Length;
                             }
-                            DrawTextEndLine(font, textsize, pos_y, pos_x, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_txt.Substring(0, int_draw_char), int_draw_char, DrawPagePass[cnt].str_txt_eff);
+                            DrawTextEndLine(font, textsize, pos_x, pos_y, rub_color, cnt_alpha[cnt], DrawPagePass[cnt].str_txt.Substring(0, int_draw_char), int_draw_char, DrawPagePass[cnt].str_txt_eff);
                         }
                     }
                 }

@@ -235,15 +235,15 @@ namespace renvinix
 
                     int rb2 = rb;
 
-                    // Despite its name, yplus is the left margin of the text block: scaled 640
+                    // left_x is the left margin of the text block: scaled 640
                     // less fifteen size-28 characters. Example: fsz = 28 gives 28 × 30 / 2 = 420
                     // subtracted.
-                    int yplus = ConvWinSize_I2I(640);
+                    int left_x = ConvWinSize_I2I(640);
                     // 幅
                     int fsz = ConvWinSizeFont(28);
-                    yplus = yplus - fsz * 30 / 2;
+                    left_x = left_x - fsz * 30 / 2;
 
-                    int xplus = yplus;
+                    int xplus = left_x;
 
                     // A row that continues the current line starts where the previous row ends:
                     // its stored x plus byte count × half its font size. The result is stored, so
@@ -274,7 +274,7 @@ namespace renvinix
                         int tlen_ = fsz * 29;
                         double tlc_ = tlen_ / 19d;
                         double tlc2_ = tlc_ * TransitPage[page][s].int_text_st_cel;
-                        xplus = yplus + (int)tlc2_;
+                        xplus = left_x + (int)tlc2_;
                         int sb = GetByteText(TransitPage[page][s].str_txt); // 文字バイト
                         int sc = ConvWinSizeFont((int)TransitPage[page][s].dbl_txt_size) / 2; // 文字サイズ
                         xplus = xplus - sb * sc; // 文字バイト補正
@@ -287,7 +287,7 @@ namespace renvinix
                         int tlen_ = fsz * 29;
                         double tlc_ = tlen_ / 19d;
                         double tlc2_ = tlc_ * TransitPage[page][s].int_text_st_cel;
-                        xplus = yplus + (int)tlc2_;
+                        xplus = left_x + (int)tlc2_;
                         TransitPage[page][s].int_txt_posx = xplus;
                     }
 
