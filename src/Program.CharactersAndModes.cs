@@ -313,28 +313,28 @@ namespace renvinix
 			// Copies the entries in reverse: with 3 entries, DrawInfo slot 0 gets entry 2, slot 1
 			// gets entry 1 and slot 2 gets entry 0. If there are more entries than slots, the
 			// lowest-index entries are dropped, and gaps copy over as texture -1.
-			int zzz = i_num.Length-1;
+			int src_idx = i_num.Length-1;
 			
 			for(int i=0;i<DrawInfo.tex_cha_num.Length;i++)
 			{
-				if(zzz >= 0)
+				if(src_idx >= 0)
 				{
-					DrawInfo.tex_cha_num[i]		= i_num[zzz];
-					DrawInfo.pos_x_cha[i]		= i_pos[zzz];
-					DrawInfo.pos_z_cha[i]		= i_posz[zzz];
-					DrawInfo.alpha_cha[i]		= i_alpha[zzz];
-					DrawInfo.alpha_cha_end[i]	= i_alpha2[zzz];
-					DrawInfo.cycle_cha[i]		= i_speed1[zzz];
-					DrawInfo.alpha_cha_add[i]	= i_speed2[zzz];
-					DrawInfo.eff_cha[i]			= i_effect[zzz];
-					DrawInfo.depth_cha[i]		= i_depth[zzz];
-					DrawInfo.flg_cha_turn[i]		= i_turn[zzz];
+					DrawInfo.tex_cha_num[i]		= i_num[src_idx];
+					DrawInfo.pos_x_cha[i]		= i_pos[src_idx];
+					DrawInfo.pos_z_cha[i]		= i_posz[src_idx];
+					DrawInfo.alpha_cha[i]		= i_alpha[src_idx];
+					DrawInfo.alpha_cha_end[i]	= i_alpha2[src_idx];
+					DrawInfo.cycle_cha[i]		= i_speed1[src_idx];
+					DrawInfo.alpha_cha_add[i]	= i_speed2[src_idx];
+					DrawInfo.eff_cha[i]			= i_effect[src_idx];
+					DrawInfo.depth_cha[i]		= i_depth[src_idx];
+					DrawInfo.flg_cha_turn[i]		= i_turn[src_idx];
 
 					// An FO effect starts fully opaque at 255 instead of the start alpha set
 					// above.
 					if(DrawInfo.eff_cha[i] == "FO")DrawInfo.alpha_cha[i] = 255;
 					
-					zzz--;	
+					src_idx--;	
 				}
 				else
 				{

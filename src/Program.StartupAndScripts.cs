@@ -676,7 +676,7 @@ namespace renvinix {
             str_depth = "";
             flg_turn = false;
             string[] effsp = null;
-            bool 有 = false;
+            bool flg_effsp = false;
             // For example, "ch01-R/L:P2-S5-fade" in column 1 gives picture ch01, turn true, stand
             // L, priority 2, sp S5, effect fade and x "1". With no "/" part, the stand position
             // defaults to M.
@@ -700,10 +700,10 @@ namespace renvinix {
             }
 
             if (pri_pic_pos.Length >= 2) {
-              有 = true;
+              flg_effsp = true;
               effsp = pri_pic_pos[1].Split('-');
             }
-            if (有) {
+            if (flg_effsp) {
               foreach (string s in effsp) {
                 // The first letter picks the field. P drops its letter, while S, A and D keep the
                 // whole token. Anything else becomes the effect, and a later token of the same
