@@ -429,7 +429,7 @@ namespace renvinix
                 // right.
                 string[] tmp2 = new string[flg_keyskeep.Length];
                 tmp2[0] = "";
-                if (flg_clickkeep[0])
+                if (flg_clickkeep[(int)en_MOUSE_STATE.LEFT])
                 {
                     tmp2[0] = "*";
                 }
@@ -443,7 +443,7 @@ namespace renvinix
                 DrawTextPos(DX.font_goth, 0, 170, 680, System.Drawing.Color.White, 255, "C:" + tmp2[0], DX.dbl_zoom);
 
                 tmp2[0] = "";
-                if (flg_clickkeep[1])
+                if (flg_clickkeep[(int)en_MOUSE_STATE.RIGHT])
                 {
                     tmp2[0] = "*";
                 }

@@ -111,8 +111,8 @@ namespace renvinix {
             // Only the left, right and middle buttons are mapped, to slots 0, 1 and 2. Other
             // buttons, such as the side buttons, match no case and leave every flag unchanged.
             switch (e.Button) {
-                case MouseButtons.Left: flg_click[0] = true; break;             // 左クリック
-                case MouseButtons.Right: flg_click[1] = true; break;            // 右クリック
+                case MouseButtons.Left: flg_click[(int)en_MOUSE_STATE.LEFT] = true; break;             // 左クリック
+                case MouseButtons.Right: flg_click[(int)en_MOUSE_STATE.RIGHT] = true; break;            // 右クリック
                 case MouseButtons.Middle: flg_click[2] = true; break;           // 中央クリック
             }
         }
@@ -124,16 +124,16 @@ namespace renvinix {
         private static void ClickUp(object sender, MouseEventArgs e) {
             switch (e.Button) {
                 case MouseButtons.Left:
-                    // Clearing flg_clickkeep[0] re-arms the left button for the next press.
+                    // Clearing flg_clickkeep[(int)en_MOUSE_STATE.LEFT] re-arms the left button for the next press.
                     // Releasing the left button also ends any drag of the three scroll bars.
-                    flg_click[0] = false;
-                    flg_clickkeep[0] = false;
+                    flg_click[(int)en_MOUSE_STATE.LEFT] = false;
+                    flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = false;
                     // スクロールキーのドラッグ終了
                     if (flg_drag_scr_bar == true) flg_drag_scr_bar = false;
                     if (flg_drag_data_scr_bar == true) flg_drag_data_scr_bar = false;
                     if (flg_drag_list_scr_bar == true) flg_drag_list_scr_bar = false;
                     break;
-                case MouseButtons.Right: flg_click[1] = false; flg_clickkeep[1] = false; break;     // 右クリック
+                case MouseButtons.Right: flg_click[(int)en_MOUSE_STATE.RIGHT] = false; flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = false; break;     // 右クリック
                 case MouseButtons.Middle: flg_click[2] = false; flg_clickkeep[2] = false; break;    // 中央クリック
             }
         }
@@ -161,11 +161,11 @@ namespace renvinix {
             int s = 1;
             bool get = false;
 
-            // The click counts only on its first poll, because flg_clickkeep[0] is set here and
+            // The click counts only on its first poll, because flg_clickkeep[(int)en_MOUSE_STATE.LEFT] is set here and
             // cleared only in ClickUp. It is also blocked while flg_keyskeep[17] marks Ctrl as
             // held.
-            if (flg_click[0] & !flg_clickkeep[0] & !flg_keyskeep[17]) {
-                flg_clickkeep[0] = true;
+            if (flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT] & !flg_keyskeep[17]) {
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                 get = true;
             }
 
@@ -185,8 +185,8 @@ namespace renvinix {
                 get = true;
             }
 
-            else if (flg_keys[13] & !flg_keyskeep[13] & !flg_keyskeep[17]) {
-                flg_keyskeep[13] = true;
+            else if (flg_keys[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[17]) {
+                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                 get = true;
             }
 

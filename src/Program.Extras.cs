@@ -84,8 +84,8 @@ namespace renvinix {
 					// variant after int_sel_sp_eve_pic_element and restart its alpha at 0, or
 					// start the fade-out if no later variant is unlocked. SE91 plays in both
 					// cases.
-					if (Program.flg_click[0] & !Program.flg_clickkeep[0]) {   // クリックまたは←↑→↓Enter 次選択肢へ送り
-						Program.flg_clickkeep[0] = true;
+					if (Program.flg_click[(int)en_MOUSE_STATE.LEFT] & !Program.flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {   // クリックまたは←↑→↓Enter 次選択肢へ送り
+						Program.flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 						bool flg_next = false;
 						// Example: with unlock flags {true, false, true} and variant 0 shown, the
 						// search skips index 1 and shows index 2; from index 2 nothing follows, so
@@ -102,8 +102,8 @@ namespace renvinix {
 							Program.flg_sp_bgi_image_fi = false;
 						}
 						Program.PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
-					} else if (Program.flg_keys[13] & !Program.flg_keyskeep[13]) {
-						Program.flg_keyskeep[13] = true;
+					} else if (Program.flg_keys[(int)en_KEY_STATE.ENTER] & !Program.flg_keyskeep[(int)en_KEY_STATE.ENTER]) {
+						Program.flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
 						bool flg_next = false;
 						for (int i = (Program.int_sel_sp_eve_pic_element + 1); i < flg_sp_use_bgi[Program.int_sel_sp_eve_pic].Length; i++) {
 							if (flg_sp_use_bgi[Program.int_sel_sp_eve_pic][i]) {
@@ -117,8 +117,8 @@ namespace renvinix {
 							Program.flg_sp_bgi_image_fi = false;
 						}
 						Program.PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
-					} else if (Program.flg_click[1] & !Program.flg_clickkeep[1]) {   // 右クリックまたはCtrl 終了
-						Program.flg_clickkeep[1] = true;
+					} else if (Program.flg_click[(int)en_MOUSE_STATE.RIGHT] & !Program.flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {   // 右クリックまたはCtrl 終了
+						Program.flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 						Program.PlaySound(1, GetFileElementNum(str_use_se, "SE92"));
 						Program.flg_sp_bgi_image_fi = false;
 					} else if (Program.flg_keys[16] & !Program.flg_keyskeep[16]) {
@@ -427,8 +427,8 @@ namespace renvinix {
 				flg_sp_tips_back_fi = flg_back;
 				if (!flg_row && Program.int_sel_sp_tips >= 0) flg_sp_tips_sel_fi[Program.int_sel_sp_tips] = true;
 				bool flg_leave = false;
-				if (flg_click[0] & !flg_clickkeep[0] & !flg_row) {
-					flg_clickkeep[0] = true;
+				if (flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT] & !flg_row) {
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					flg_leave = flg_back;
 				}
 				int step = 0;
@@ -448,15 +448,15 @@ namespace renvinix {
 						break;
 					}
 				}
-				if (((flg_keys[(int)DX.MyKey.ENT] & !flg_keyskeep[(int)DX.MyKey.ENT]) | (flg_click[0] & !flg_clickkeep[0])) && Program.int_sel_sp_tips >= 0) {
+				if (((flg_keys[(int)DX.MyKey.ENT] & !flg_keyskeep[(int)DX.MyKey.ENT]) | (flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT])) && Program.int_sel_sp_tips >= 0) {
 					flg_keyskeep[(int)DX.MyKey.ENT] = true;
-					flg_clickkeep[0] = true;
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					PlaySound(1, GetFileElementNum(str_use_se, "SE92"));
 					Program.int_show_sp_tips = Program.int_sel_sp_tips;
 					str_tips_text_draw = str_tips_text[Program.int_show_sp_tips].Split('\n');
-				} else if (flg_leave | (flg_keys[(int)DX.MyKey.ESC] & !flg_keyskeep[(int)DX.MyKey.ESC]) | (flg_click[1] & !flg_clickkeep[1])) {
+				} else if (flg_leave | (flg_keys[(int)DX.MyKey.ESC] & !flg_keyskeep[(int)DX.MyKey.ESC]) | (flg_click[(int)en_MOUSE_STATE.RIGHT] & !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT])) {
 					flg_keyskeep[(int)DX.MyKey.ESC] = true;
-					flg_clickkeep[1] = true;
+					flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 					Program.int_alpha_back = 0;
 					Program.int_state = 479;
 				}

@@ -40,11 +40,11 @@ namespace renvinix {
                 // chain lets only one input act per frame, in this priority: left click, wheel
                 // index 1, Space, Enter, Ctrl, then wheel index 0 and PageUp.
                 bool flg_proc = false;
-                // A click counts only on its first frame because flg_clickkeep[0] is set here, so
+                // A click counts only on its first frame because flg_clickkeep[(int)en_MOUSE_STATE.LEFT] is set here, so
                 // holding the button does not advance again. The click is ignored while Ctrl's
                 // keep flag 17 is set.
-                if ( flg_click[0] & !flg_clickkeep[0] & !flg_keyskeep[17] ) {
-                    flg_clickkeep[0] = true;
+                if ( flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT] & !flg_keyskeep[17] ) {
+                    flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                     // Every branch that sets flg_proc also turns off auto mode, and all of them
                     // except Ctrl turn off skip mode here, so a manual advance hands control back
                     // to the player.
@@ -67,8 +67,8 @@ namespace renvinix {
                     if ( flg_auto ) flg_auto = false;
                     if ( flg_skip ) flg_skip = false;
                     flg_proc = true;
-                } else if ( flg_keys[13] & !flg_keyskeep[13] & !flg_keyskeep[17] ) {  //Enter on
-                    flg_keyskeep[13] = true;
+                } else if ( flg_keys[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[17] ) {  //Enter on
+                    flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                     if ( flg_auto ) flg_auto = false;
                     if ( flg_skip ) flg_skip = false;
                     flg_proc = true;
@@ -141,10 +141,10 @@ namespace renvinix {
                         int_scr_frame_alpha = 0;
                         int_scr_bar_alpha = 0;
                     }
-                } else if ( flg_keys[33] & !flg_keyskeep[33] & int_state == 227 ) {  // PageUP
+                } else if ( flg_keys[(int)en_KEY_STATE.PGUP] & !flg_keyskeep[(int)en_KEY_STATE.PGUP] & int_state == 227 ) {  // PageUP
                     // PageUp repeats the wheel branch's work exactly. Its keep flag is set first,
                     // so holding the key opens the list only once.
-                    flg_keyskeep[33] = true;
+                    flg_keyskeep[(int)en_KEY_STATE.PGUP] = true;
                     if (int_state != 227) return;  // ※正常系では起こりえないが、PageUPを連打した時に異常終了するので、保険をかけて戻す。
                     int_sub_state_keep = 0;
                     if ( TransitPage.Length > 0 ) {
@@ -211,8 +211,8 @@ namespace renvinix {
             // Uses the same one-shot press detection as the text screen, but a manual press here
             // leaves auto and skip modes unchanged.
             bool flg_eyecatch_proc = false;
-            if ( flg_click[0] & !flg_clickkeep[0] & !flg_keyskeep[17] ) {
-                flg_clickkeep[0] = true;
+            if ( flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT] & !flg_keyskeep[17] ) {
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                 flg_eyecatch_proc = true;  // 次のタイトル
             } else if ( flg_wheel[1] & !flg_keyskeep[17] ) {
                 flg_wheel[1] = false;
@@ -221,8 +221,8 @@ namespace renvinix {
             } else if ( flg_keys[32] & !flg_keyskeep[32] ) {  // space on
                 flg_keyskeep[32] = true;
                 flg_eyecatch_proc = true;  // 次のタイトル
-            } else if ( flg_keys[13] & !flg_keyskeep[13] & !flg_keyskeep[17] ) {  //Enter on
-                flg_keyskeep[13] = true;
+            } else if ( flg_keys[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[17] ) {  //Enter on
+                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                 flg_eyecatch_proc = true;  // 次のタイトル
             }
 
@@ -269,13 +269,13 @@ namespace renvinix {
             }
             // The else-if chain stops at the first new key, which is enough because one key is all
             // it takes to set flg_manual.
-            if ( flg_keys[13] & !flg_keyskeep[13] ) flg_manual = true;  // Enter on
+            if ( flg_keys[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[(int)en_KEY_STATE.ENTER] ) flg_manual = true;  // Enter on
             else if ( flg_keys[32] & !flg_keyskeep[32] ) flg_manual = true;  // space on
-            else if ( flg_keys[33] & !flg_keyskeep[33] ) flg_manual = true;  // PageUp on
-            else if ( flg_keys[34] & !flg_keyskeep[34] ) flg_manual = true;  // PageDown on
+            else if ( flg_keys[(int)en_KEY_STATE.PGUP] & !flg_keyskeep[(int)en_KEY_STATE.PGUP] ) flg_manual = true;  // PageUp on
+            else if ( flg_keys[(int)en_KEY_STATE.PGDN] & !flg_keyskeep[(int)en_KEY_STATE.PGDN] ) flg_manual = true;  // PageDown on
             else if ( flg_keys[16] & !flg_keyskeep[16] ) flg_manual = true;  // shift-key on
             else if ( flg_keys[17] & !flg_keyskeep[17] ) flg_manual = true;  // Ctrl-key on
-            else if ( flg_keys[27] & !flg_keyskeep[27] ) flg_manual = true;  // Esc-key on
+            else if ( flg_keys[(int)en_KEY_STATE.ESC] & !flg_keyskeep[(int)en_KEY_STATE.ESC] ) flg_manual = true;  // Esc-key on
             
             // Modes are only switched off here, never on. No wheel, click or key flag is changed,
             // so the same press still reaches the screen's own handler.
@@ -680,14 +680,14 @@ namespace renvinix {
             // InputManageSaveData_LeftClick, right click and Shift back out, and the arrow and Tab
             // keys only set Cursor.Position, leaving the hover tests above to pick up the new
             // target on a later frame.
-            if ( flg_click[0] & !flg_clickkeep[0] ) {  // マウスの左ボタン
-                flg_clickkeep[0] = true;
+            if ( flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT] ) {  // マウスの左ボタン
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                 InputManageSaveData_LeftClick();
-            } else if ( flg_keys[13] & !flg_keyskeep[13] ) {  // Enter キー入力で
-                flg_keyskeep[13] = true;
+            } else if ( flg_keys[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[(int)en_KEY_STATE.ENTER] ) {  // Enter キー入力で
+                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                 InputManageSaveData_LeftClick();
-            } else if ( flg_click[1] & !flg_clickkeep[1] ) {  // マウスの右ボタン
-                flg_clickkeep[1] = true;
+            } else if ( flg_click[(int)en_MOUSE_STATE.RIGHT] & !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] ) {  // マウスの右ボタン
+                flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
                 // Backing out plays SE91 and maps state 245 to 259 and state 265 to 279; in any
                 // other state only the sound plays.
                 PlaySound(1, GetFileElementNum( str_use_se, "SE91") );
@@ -698,13 +698,13 @@ namespace renvinix {
                 PlaySound(1, GetFileElementNum( str_use_se, "SE91") );
                 if ( int_state == 245 ) int_state = 259;
                 else if ( int_state == 265 ) int_state = 279;
-            } else if ( flg_keys[38] & !flg_keyskeep[38] ) {  // 上矢印
+            } else if ( flg_keys[(int)en_KEY_STATE.UP] & !flg_keyskeep[(int)en_KEY_STATE.UP] ) {  // 上矢印
                 // Up moves within a column and wraps. Tab 0 goes to tab 9, slot 0 to slot 4, slot
                 // 5 to the cancel button, and other tabs and slots to the previous index. Cancel
                 // goes to slot 9, and with nothing selected the cursor goes to the cancel button.
                 // Index 9 is hard-coded, so the tab and slot position tables need at least ten
                 // entries.
-                flg_keyskeep[38] = true;
+                flg_keyskeep[(int)en_KEY_STATE.UP] = true;
                 bool flg_check;
                 int int_pos_x;
                 int int_pos_y;
@@ -761,11 +761,11 @@ namespace renvinix {
                 int_pos_x = ConvWinSize_I2I( int_pos_x );
                 int_pos_y = ConvWinSize_I2I( int_pos_y );
                 Cursor.Position = MainForm.PointToScreen(new System.Drawing.Point(int_pos_x, int_pos_y));
-            } else if ( flg_keys[40] & !flg_keyskeep[40] ) {  // 下矢印
+            } else if ( flg_keys[(int)en_KEY_STATE.DOWN] & !flg_keyskeep[(int)en_KEY_STATE.DOWN] ) {  // 下矢印
                 // Down mirrors Up. Tab 9 goes to tab 0, slot 4 to slot 0, slot 9 to the cancel
                 // button, cancel to slot 5, and everything else to the next index. With nothing
                 // selected the cursor goes to tab 0.
-                flg_keyskeep[40] = true;
+                flg_keyskeep[(int)en_KEY_STATE.DOWN] = true;
                 bool flg_check;
                 int int_pos_x;
                 int int_pos_y;
@@ -817,13 +817,13 @@ namespace renvinix {
                 int_pos_x = ConvWinSize_I2I( int_pos_x );
                 int_pos_y = ConvWinSize_I2I( int_pos_y );
                 Cursor.Position = MainForm.PointToScreen(new System.Drawing.Point(int_pos_x, int_pos_y));
-            } else if ( flg_keys[37] & !flg_keyskeep[37] ) {  // 左矢印
+            } else if ( flg_keys[(int)en_KEY_STATE.LEFT] & !flg_keyskeep[(int)en_KEY_STATE.LEFT] ) {  // 左矢印
                 // Left walks a ring of three columns. Tabs go in pairs to the right slot column
                 // (tabs 0 and 1 to slot 5, through tabs 8 and 9 to slot 9). Slots 0 to 4 go to the
                 // open tab int_open_save_tab, and slots 5 to 9 go to the slot five lower. When
                 // cancel is hovered, the cursor is re-placed from its own mouse position; with
                 // nothing hovered, it goes to the open tab.
-                flg_keyskeep[37] = true;
+                flg_keyskeep[(int)en_KEY_STATE.LEFT] = true;
                 bool flg_check;
                 int int_pos_x;
                 int int_pos_y;
@@ -879,12 +879,12 @@ namespace renvinix {
                 int_pos_x = ConvWinSize_I2I( int_pos_x );
                 int_pos_y = ConvWinSize_I2I( int_pos_y );
                 Cursor.Position = MainForm.PointToScreen(new System.Drawing.Point(int_pos_x, int_pos_y));
-            } else if ( flg_keys[39] & !flg_keyskeep[39] ) {  // 右矢印
+            } else if ( flg_keys[(int)en_KEY_STATE.RIGHT] & !flg_keyskeep[(int)en_KEY_STATE.RIGHT] ) {  // 右矢印
                 // Right runs the ring the other way. Tab pairs go to the left slot column (tabs 0
                 // and 1 to slot 0, through tabs 8 and 9 to slot 4). Slots 0 to 4 go to the slot
                 // five higher, and slots 5 to 9 go to the open tab. Cancel and no selection behave
                 // as they do for Left.
-                flg_keyskeep[39] = true;
+                flg_keyskeep[(int)en_KEY_STATE.RIGHT] = true;
                 bool flg_check;
                 int int_pos_x;
                 int int_pos_y;

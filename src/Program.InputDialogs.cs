@@ -221,18 +221,18 @@ namespace renvinix {
             str_sel_mes = "";
 
             // 左クリック
-            if (flg_click[0] && !flg_clickkeep[0]) {
-                flg_clickkeep[0] = true;
+            if (flg_click[(int)en_MOUSE_STATE.LEFT] && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                 r = 1;
             }
             // エンターキー
-            else if (flg_keys[13] && !flg_keyskeep[13]) {
-                flg_keyskeep[13] = true;
+            else if (flg_keys[(int)en_KEY_STATE.ENTER] && !flg_keyskeep[(int)en_KEY_STATE.ENTER]) {
+                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                 r = 2;
             }
             // 右クリック
-            else if (flg_click[1] && !flg_clickkeep[1]) {
-                flg_clickkeep[1] = true;
+            else if (flg_click[(int)en_MOUSE_STATE.RIGHT] && !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {
+                flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
                 r = 3;
             }
             // Ctrlキー
@@ -309,8 +309,8 @@ namespace renvinix {
             }
             if (int_loop_msgbox == 0) SetAutoMoveMouseCursor(cur_x[1], cur_y[1]);
             // 右クリック
-            if (flg_click[1] && !flg_clickkeep[1]) {
-                flg_clickkeep[1] = true;
+            if (flg_click[(int)en_MOUSE_STATE.RIGHT] && !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {
+                flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
                 // SE再生
                 PlaySound(1, GetFileElementNum(str_use_se, "SE92"));
                 str_sel_mes = "";
@@ -325,18 +325,18 @@ namespace renvinix {
                 r = 1;
             }
             // Escキー
-            else if (flg_keys[27] && !flg_keyskeep[27]) {
-                flg_keyskeep[27] = true;
+            else if (flg_keys[(int)en_KEY_STATE.ESC] && !flg_keyskeep[(int)en_KEY_STATE.ESC]) {
+                flg_keyskeep[(int)en_KEY_STATE.ESC] = true;
                 // SE再生
                 PlaySound(1, GetFileElementNum(str_use_se, "SE92"));
                 str_sel_mes = "";
                 r = 1;
             }
             // 左クリック
-            else if (flg_click[0] && !flg_clickkeep[0]) {
+            else if (flg_click[(int)en_MOUSE_STATE.LEFT] && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
                 // Left click and Enter confirm only when a button is hovered: yes returns 2, no
                 // returns 1. With nothing hovered the press is used up and 0 is returned.
-                flg_clickkeep[0] = true;
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                 if (str_sel_mes == "yes") {
                     PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
                     r = 2;
@@ -347,8 +347,8 @@ namespace renvinix {
                 }
             }
             // Enterキー
-            else if (flg_keys[13] && !flg_keyskeep[13]) {
-                flg_keyskeep[13] = true;
+            else if (flg_keys[(int)en_KEY_STATE.ENTER] && !flg_keyskeep[(int)en_KEY_STATE.ENTER]) {
+                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                 if (str_sel_mes == "yes") {
                     PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
                     r = 2;
@@ -359,11 +359,11 @@ namespace renvinix {
                 }
             }
             //　←ボタン
-            else if (flg_keys[37] && !flg_keyskeep[37]) {
+            else if (flg_keys[(int)en_KEY_STATE.LEFT] && !flg_keyskeep[(int)en_KEY_STATE.LEFT]) {
                 // The arrow keys move the real cursor to the other button, so the next frame's
                 // hover check changes the selection. With nothing hovered, left jumps to yes and
                 // right jumps to no.
-                flg_keyskeep[37] = true;
+                flg_keyskeep[(int)en_KEY_STATE.LEFT] = true;
                 if (str_sel_mes == "yes") {
                     Cursor.Position = MainForm.PointToScreen(new System.Drawing.Point(cur_x[2], cur_y[2]));
                 }
@@ -375,8 +375,8 @@ namespace renvinix {
                 }
             }
             //　→ボタン
-            else if (flg_keys[39] && !flg_keyskeep[39]) {
-                flg_keyskeep[39] = true;
+            else if (flg_keys[(int)en_KEY_STATE.RIGHT] && !flg_keyskeep[(int)en_KEY_STATE.RIGHT]) {
+                flg_keyskeep[(int)en_KEY_STATE.RIGHT] = true;
                 if (str_sel_mes == "yes") {
                     Cursor.Position = MainForm.PointToScreen(new System.Drawing.Point(cur_x[2], cur_y[2]));
                 }
@@ -414,8 +414,8 @@ namespace renvinix {
                 str_sel_mes = "";
             }
             // 左クリック
-            if (flg_click[0] && !flg_clickkeep[0]) {
-                flg_clickkeep[0] = true;
+            if (flg_click[(int)en_MOUSE_STATE.LEFT] && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                 if (str_sel_mes == "ok") {
                     PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
                     // A confirm returns a single space; any other frame returns an empty string.
@@ -426,8 +426,8 @@ namespace renvinix {
                 }
             }
             // Enterキー
-            else if (flg_keys[13] && !flg_keyskeep[13]) {
-                flg_keyskeep[13] = true;
+            else if (flg_keys[(int)en_KEY_STATE.ENTER] && !flg_keyskeep[(int)en_KEY_STATE.ENTER]) {
+                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                 if (str_sel_mes == "ok") {
                     PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
                     r = " ";

@@ -271,21 +271,21 @@ namespace renvinix {
 			}
 
 			//左クリック
-			if(flg_click[0]) {
-				// The bar and the arc set flg_clickkeep[0] first, which blocks the later branches
+			if(flg_click[(int)en_MOUSE_STATE.LEFT]) {
+				// The bar and the arc set flg_clickkeep[(int)en_MOUSE_STATE.LEFT] first, which blocks the later branches
 				// of the same click because they require it to be false. The track, play, volume,
 				// arrow and Back branches form an else-if chain, so at most one of them runs.
 				if(flg_sel_scr_bar) {
-					flg_clickkeep[0] = true;
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					flg_drag_scr_bar = true;
 				}
 				if(flg_sel_scr_arc && !flg_sel_scr_arrow_up && !flg_sel_scr_arrow_down) {
-					flg_clickkeep[0] = true;
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					flg_mov_scr_bar = true;
 					ScrollPos_BAR(INT_SCR_BGM_ST_Y_MAX);
 				}
-				if(int_sel_sp_bgm >= 0 && !flg_clickkeep[0]) {
-					flg_clickkeep[0] = true;
+				if(int_sel_sp_bgm >= 0 && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					// Only unlocked tracks play; clicking a locked row consumes the click with no
 					// sound.
 					if(flg_sp_use_bgm[int_sel_sp_bgm]) {
@@ -318,8 +318,8 @@ namespace renvinix {
 						int_sel_sp_bgm_keep = int_sel_sp_bgm;
 						flg_sp_bgm_play_bgm_fi = false;
 					}
-				} else if(str_sel_sp_bgm_play_menu != "" && !flg_clickkeep[0]) {
-					flg_clickkeep[0] = true;
+				} else if(str_sel_sp_bgm_play_menu != "" && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
 					str_sp_bgm_play_menu = str_sel_sp_bgm_play_menu;
 					// Button 0 stops every other loaded track, then plays int_play_sp_bgm. Button
@@ -344,8 +344,8 @@ namespace renvinix {
 							StopSound(0, j);
 						}
 					}
-				} else if(int_sel_sp_bgm_vol >= 0 && !flg_clickkeep[0]) {
-					flg_clickkeep[0] = true;
+				} else if(int_sel_sp_bgm_vol >= 0 && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					// The previous volume is kept in int_set_vol_bgm_keep before the hovered value
 					// is applied through SetMaxVolumeBGM.
 					int_set_vol_bgm_keep = int_sp_bgm_vol;
@@ -353,27 +353,27 @@ namespace renvinix {
 					SetMaxVolumeBGM(int_sp_bgm_vol);
 					// SE88 is played on channel 2 only when the mode is not "play".
 					if(str_sp_bgm_play_menu != "play") PlaySound(2, GetFileElementNum(str_use_se, "SE88"));
-				} else if(flg_sel_scr_arrow_up && !flg_clickkeep[0]) {
-					flg_clickkeep[0] = true;
+				} else if(flg_sel_scr_arrow_up && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					flg_mov_scr_bar = true;
 					// Clicking an arrow scrolls one page through ScrollOnePage_BGM; true means up.
 					ScrollOnePage_BGM(true);
-				} else if(flg_sel_scr_arrow_down && !flg_clickkeep[0]) {
-					flg_clickkeep[0] = true;
+				} else if(flg_sel_scr_arrow_down && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					flg_mov_scr_bar = true;
 					ScrollOnePage_BGM(false);
-				} else if(flg_sel_cancel && !flg_clickkeep[0]) {
+				} else if(flg_sel_cancel && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
 					PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
 					// The Back click, Enter on Back, right click and the exit key all set
 					// int_state to 459 after SE91.
 					int_state = 459;
 				}
 			//Enterキー
-			} else if(flg_keys[13] && !flg_keyskeep[13]) {
+			} else if(flg_keys[(int)en_KEY_STATE.ENTER] && !flg_keyskeep[(int)en_KEY_STATE.ENTER]) {
 				// Enter repeats the left-click actions for tracks, play buttons, volume and Back,
-				// but has no scroll-widget cases and is guarded by flg_keyskeep[13] instead of
-				// flg_clickkeep[0].
-				flg_keyskeep[13] = true;
+				// but has no scroll-widget cases and is guarded by flg_keyskeep[(int)en_KEY_STATE.ENTER] instead of
+				// flg_clickkeep[(int)en_MOUSE_STATE.LEFT].
+				flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
 				if(int_sel_sp_bgm >= 0) {
 					if(flg_sp_use_bgm[int_sel_sp_bgm]) {
 						PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
@@ -429,9 +429,9 @@ namespace renvinix {
 					int_state = 459;
 				}
 			//右クリック
-			} else if(flg_click[1] && !flg_clickkeep[1]) {
+			} else if(flg_click[(int)en_MOUSE_STATE.RIGHT] && !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {
 				// Right click works from anywhere on the screen, whatever is hovered.
-				flg_clickkeep[1] = true;
+				flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 				PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
 				int_state = 459;
 			//escキー
@@ -459,33 +459,33 @@ namespace renvinix {
 				ScrollRate(int_scr_draw_pos_rate_change, INT_SCR_BGM_ST_Y_MAX);
 			//キーボード操作
 			//ページスクロール
-			} else if(flg_keys[33] && !flg_keyskeep[33]) {
+			} else if(flg_keys[(int)en_KEY_STATE.PGUP] && !flg_keyskeep[(int)en_KEY_STATE.PGUP]) {
 				// Page keys set the same scroll flags as the wheel and move one page.
-				flg_keyskeep[33] = true;
+				flg_keyskeep[(int)en_KEY_STATE.PGUP] = true;
 				flg_mov_scr_bar = true;
 				flg_wheel_scr_bar = true;
 				ScrollOnePage_BGM(true);
-			} else if(flg_keys[34] && !flg_keyskeep[34]) {
-				flg_keyskeep[34] = true;
+			} else if(flg_keys[(int)en_KEY_STATE.PGDN] && !flg_keyskeep[(int)en_KEY_STATE.PGDN]) {
+				flg_keyskeep[(int)en_KEY_STATE.PGDN] = true;
 				flg_mov_scr_bar = true;
 				flg_wheel_scr_bar = true;
 				ScrollOnePage_BGM(false);
 			//上(↑)
-			} else if(flg_keys[38]) {
+			} else if(flg_keys[(int)en_KEY_STATE.UP]) {
 				// Holding Up while the track list is the active menu auto-repeats. The counter
-				// grows by one per call, and flg_keyskeep[38] is cleared at counts 25, 40, 53, 64,
+				// grows by one per call, and flg_keyskeep[(int)en_KEY_STATE.UP] is cleared at counts 25, 40, 53, 64,
 				// 73 and 80, then at every multiple of 5 after 80. That gives gaps of 15, 13, 11,
 				// 9 and 7, then 5. Any other state resets the counter.
-				if(flg_keyskeep[38] && str_sel_sp_bgm_menu == STR_SP_BGM_MENU[2]) {
+				if(flg_keyskeep[(int)en_KEY_STATE.UP] && str_sel_sp_bgm_menu == STR_SP_BGM_MENU[2]) {
 					int_scr_input_keep_cnt++;
 					if(int_scr_input_keep_cnt == 25 || int_scr_input_keep_cnt == 40 || int_scr_input_keep_cnt == 53 ||
 					   int_scr_input_keep_cnt == 64 || int_scr_input_keep_cnt == 73 ||
 					   int_scr_input_keep_cnt == 80 || (int_scr_input_keep_cnt > 80 && int_scr_input_keep_cnt%5 == 0)) {
-						flg_keyskeep[38] = false;
+						flg_keyskeep[(int)en_KEY_STATE.UP] = false;
 					}
 				} else int_scr_input_keep_cnt = 0;
-				if(!flg_keyskeep[38]) {
-					flg_keyskeep[38] = true;
+				if(!flg_keyskeep[(int)en_KEY_STATE.UP]) {
+					flg_keyskeep[(int)en_KEY_STATE.UP] = true;
 					i = int_mouse_posx;
 					j = int_mouse_posy;
 					//再生操作メニューにカーソルがある
@@ -594,18 +594,18 @@ namespace renvinix {
 					MoveMouseCursor(i, j, DX.dbl_zoom);
 				}
 			//下(↓)
-			} else if(flg_keys[40]) {
+			} else if(flg_keys[(int)en_KEY_STATE.DOWN]) {
 				// Down auto-repeats in the track list with the same schedule as Up.
-				if(flg_keyskeep[40] && str_sel_sp_bgm_menu == STR_SP_BGM_MENU[2]) {
+				if(flg_keyskeep[(int)en_KEY_STATE.DOWN] && str_sel_sp_bgm_menu == STR_SP_BGM_MENU[2]) {
 					int_scr_input_keep_cnt++;
 					if(int_scr_input_keep_cnt == 25 || int_scr_input_keep_cnt == 40 || int_scr_input_keep_cnt == 53 ||
 					   int_scr_input_keep_cnt == 64 || int_scr_input_keep_cnt == 73 ||
 					   int_scr_input_keep_cnt == 80 || (int_scr_input_keep_cnt > 80 && int_scr_input_keep_cnt%5 == 0)) {
-						flg_keyskeep[40] = false;
+						flg_keyskeep[(int)en_KEY_STATE.DOWN] = false;
 					}
 				} else int_scr_input_keep_cnt = 0;
-				if(!flg_keyskeep[40]) {
-					flg_keyskeep[40] = true;
+				if(!flg_keyskeep[(int)en_KEY_STATE.DOWN]) {
+					flg_keyskeep[(int)en_KEY_STATE.DOWN] = true;
 					i = int_mouse_posx;
 					j = int_mouse_posy;
 					//再生操作メニューにカーソルがある
@@ -701,9 +701,9 @@ namespace renvinix {
 					MoveMouseCursor(i, j, DX.dbl_zoom);
 				}
 			//左(←)
-			} else if(flg_keys[37] && !flg_keyskeep[37]) {
+			} else if(flg_keys[(int)en_KEY_STATE.LEFT] && !flg_keyskeep[(int)en_KEY_STATE.LEFT]) {
 				// Left and Right have no repeat counter, so each press moves the cursor once.
-				flg_keyskeep[37] = true;
+				flg_keyskeep[(int)en_KEY_STATE.LEFT] = true;
 				i = int_mouse_posx;
 				j = int_mouse_posy;
 				//再生操作メニューにカーソルがある
@@ -815,8 +815,8 @@ namespace renvinix {
 				}
 				MoveMouseCursor(i, j, DX.dbl_zoom);
 			//右(→)
-			} else if(flg_keys[39] && !flg_keyskeep[39]) {
-				flg_keyskeep[39] = true;
+			} else if(flg_keys[(int)en_KEY_STATE.RIGHT] && !flg_keyskeep[(int)en_KEY_STATE.RIGHT]) {
+				flg_keyskeep[(int)en_KEY_STATE.RIGHT] = true;
 				i = int_mouse_posx;
 				j = int_mouse_posy;
 				//再生操作メニューにカーソルがある

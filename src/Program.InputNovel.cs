@@ -78,12 +78,12 @@ namespace renvinix
                                 GetNextLineInput(int_draw_line);
                             }
                     }
-                    else if (flg_click[1] == true && flg_clickkeep[1] == false)
+                    else if (flg_click[(int)en_MOUSE_STATE.RIGHT] == true && flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] == false)
                     {
                         // The latch is set before the guard below, so a press that arrives while
                         // input is blocked or the line is empty is still consumed and will not
                         // open the menu on a later call while the latch stays set.
-                        flg_clickkeep[1] = true;
+                        flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
                         //---- エンドボタンを押された
                         if (flg_can_input == true && DrawPagePass[int_draw_line].str_txt != "")
                         {
@@ -99,11 +99,11 @@ namespace renvinix
                             PlaySound(1, GetFileElementNum(str_use_se, "SE94"));
                         }
                     }
-                    else if (flg_click[0] == true && flg_clickkeep[0] == false && flg_keyskeep[17] == false)
+                    else if (flg_click[(int)en_MOUSE_STATE.LEFT] == true && flg_clickkeep[(int)en_MOUSE_STATE.LEFT] == false && flg_keyskeep[17] == false)
                     {
                         // Skipped while flg_keyskeep[17] is set, so a held skip key blocks this
                         // advance. Auto play is cancelled even when flg_can_input is false.
-                        flg_clickkeep[0] = true;
+                        flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                         //---- オートテキストをキャンセル
                         if (flg_auto == true) flg_auto = false;
                         //---- 文字送りされた
@@ -205,11 +205,11 @@ namespace renvinix
                             PlaySound(1, GetFileElementNum(str_use_se, "SE94"));
                         }
                     }
-                    else if (flg_keys[13] == true && flg_keyskeep[13] == false && flg_keyskeep[17] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.ENTER] == true && flg_keyskeep[(int)en_KEY_STATE.ENTER] == false && flg_keyskeep[17] == false)
                     {
                         // Same steps as click slot 0, including clearing flg_skip before
                         // GetNextLineInput.
-                        flg_keyskeep[13] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                         //---- オートテキストをキャンセル
                         if (flg_auto == true) flg_auto = false;
                         //---- 文字送りされた
@@ -357,11 +357,11 @@ namespace renvinix
                             }
                         }
                     }
-                    else if (flg_keys[33] == true && flg_keyskeep[33] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.PGUP] == true && flg_keyskeep[(int)en_KEY_STATE.PGUP] == false)
                     {
                         // Key 33 repeats the wheel slot 0 path but needs its latch, so it acts
                         // once until the latch is cleared.
-                        flg_keyskeep[33] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.PGUP] = true;
 
                         //---- マウスホイール  上 act_backフォーム起動
                         if (flg_can_input == true)
@@ -442,11 +442,11 @@ namespace renvinix
                             else EndEffect();
                         }
                     }
-                    else if (flg_keys[27] == true && flg_keyskeep[27] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.ESC] == true && flg_keyskeep[(int)en_KEY_STATE.ESC] == false)
                     {
                         // Key 27 uses the end button's guard but opens the quit box.
                         // int_sub_state_keep is set to -1 and SE91 is played.
-                        flg_keyskeep[27] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.ESC] = true;
                         //---- エンドボタンを押された
                         if (flg_can_input == true && DrawPagePass[int_draw_line].str_txt != "")
                         {
@@ -482,11 +482,11 @@ namespace renvinix
                         int_mouse_posy_keep = int_mouse_posy;
 
                     }
-                    else if (flg_keys[34] == true && flg_keyskeep[34] == false && flg_keyskeep[17] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.PGDN] == true && flg_keyskeep[(int)en_KEY_STATE.PGDN] == false && flg_keyskeep[17] == false)
                     {
                         // Key 34 advances like key 32 and is likewise blocked while
                         // flg_keyskeep[17] is set.
-                        flg_keyskeep[34] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.PGDN] = true;
                         //---- オートテキストをキャンセル
                         if (flg_auto == true) flg_auto = false;
                         //---- 文字送りされた
@@ -506,24 +506,24 @@ namespace renvinix
                             else GetNextLineInput(int_draw_line);
                         }
                     }
-                    else if (flg_keys[38] == true && flg_keyskeep[38] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.UP] == true && flg_keyskeep[(int)en_KEY_STATE.UP] == false)
                     {
                         // Keys 38, 40, 37 and 39 are only latched in this state and cause no text
                         // action. The choice branch below tests the same latches for keys 38 and
                         // 40.
-                        flg_keyskeep[38] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.UP] = true;
                     }
-                    else if (flg_keys[40] == true && flg_keyskeep[40] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.DOWN] == true && flg_keyskeep[(int)en_KEY_STATE.DOWN] == false)
                     {
-                        flg_keyskeep[40] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.DOWN] = true;
                     }
-                    else if (flg_keys[37] == true && flg_keyskeep[37] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.LEFT] == true && flg_keyskeep[(int)en_KEY_STATE.LEFT] == false)
                     {
-                        flg_keyskeep[37] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.LEFT] = true;
                     }
-                    else if (flg_keys[39] == true && flg_keyskeep[39] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.RIGHT] == true && flg_keyskeep[(int)en_KEY_STATE.RIGHT] == false)
                     {
-                        flg_keyskeep[39] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.RIGHT] = true;
                     }
                     //---- オートメッセージ
                     if (flg_auto == true && int_cycle_auto_cnt >= int_cycle_auto)
@@ -634,11 +634,11 @@ namespace renvinix
                             // str_sel_no.
                             str_sel_no = DrawPagePass[int_loop].str_select_num;//カソール移動用の選択肢番号格納
                             //---- クリック
-                            if (flg_click[0] == true && flg_clickkeep[0] == false)
+                            if (flg_click[(int)en_MOUSE_STATE.LEFT] == true && flg_clickkeep[(int)en_MOUSE_STATE.LEFT] == false)
                             {
                                 // The latch is set inside the loop, so only the first hovered line
                                 // in the walk can act on a click.
-                                flg_clickkeep[0] = true;
+                                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
                                 //---- 文字送り
                                 if (flg_can_input == true)
                                 {
@@ -659,12 +659,12 @@ namespace renvinix
 
                             }
                             //------------Enter---------------
-                            else if (flg_keys[13] == true && flg_keyskeep[13] == false)
+                            else if (flg_keys[(int)en_KEY_STATE.ENTER] == true && flg_keyskeep[(int)en_KEY_STATE.ENTER] == false)
                             {
                                 // Here key 13 takes the choice under the pointer exactly like a
                                 // click, and key 17 does not block it as it does in the text
                                 // state.
-                                flg_keyskeep[13] = true;
+                                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
                                 //---- 文字送り
                                 if (flg_can_input == true)
                                 {
@@ -692,14 +692,14 @@ namespace renvinix
                         }
                     }
                     //---">"キー入力イベント------------------------------------------------------------------------------
-                    if (flg_keys[38] == true && flg_keyskeep[38] == false)
+                    if (flg_keys[(int)en_KEY_STATE.UP] == true && flg_keyskeep[(int)en_KEY_STATE.UP] == false)
                     {
                         // Key 38 moves the pointer to the previous choice, after revealing a
                         // hidden page if needed. This if heads a chain through keys 40, click slot
                         // 1, key 16, wheel slot 0, key 33 and key 27, so only one of them acts per
                         // call. The chain runs after the hover loop, so a click and one of these
                         // can both act in one call.
-                        flg_keyskeep[38] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.UP] = true;
                         //---- 文字送り
                         if (flg_draw_text == false)
                         {
@@ -911,11 +911,11 @@ namespace renvinix
 
 
                     //---"<"キー入力イベント--------------------------------------------------------------------------------------------------
-                    else if (flg_keys[40] == true && flg_keyskeep[40] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.DOWN] == true && flg_keyskeep[(int)en_KEY_STATE.DOWN] == false)
                     {
                         // Key 40 moves the pointer to the next choice, after revealing a hidden
                         // page if needed.
-                        flg_keyskeep[40] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.DOWN] = true;
                         //---- 文字送り
                         if (flg_draw_text == false)
                         {
@@ -1065,12 +1065,12 @@ namespace renvinix
                     //----"<"キー入力イベントここまで---------------------------------------------------------------------
 
                     //---- 選択されました
-                    else if (flg_click[1] == true && flg_clickkeep[1] == false)
+                    else if (flg_click[(int)en_MOUSE_STATE.RIGHT] == true && flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] == false)
                     {
                         // In the choice state the menu opens without the non-empty text test of
                         // the text state, and int_loop_wk and str_sel_no are reset. The skip flags
                         // were already cleared at the top of this branch.
-                        flg_clickkeep[1] = true;
+                        flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 
                         if (flg_can_input)
                         {
@@ -1157,10 +1157,10 @@ namespace renvinix
                             }
                         }
                     }
-                    else if (flg_keys[33] == true && flg_keyskeep[33] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.PGUP] == true && flg_keyskeep[(int)en_KEY_STATE.PGUP] == false)
                     {
                         // Needs its latch, unlike wheel slot 0.
-                        flg_keyskeep[33] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.PGUP] = true;
 
                         //---- マウスホイール  上 act_backフォーム起動
                         if (flg_can_input == true)
@@ -1210,11 +1210,11 @@ namespace renvinix
                             }
                         }
                     }
-                    else if (flg_keys[27] == true && flg_keyskeep[27] == false)
+                    else if (flg_keys[(int)en_KEY_STATE.ESC] == true && flg_keyskeep[(int)en_KEY_STATE.ESC] == false)
                     {
                         // The quit box opens here without the non-empty line test of the text
                         // state, and int_loop_wk is reset as well.
-                        flg_keyskeep[27] = true;
+                        flg_keyskeep[(int)en_KEY_STATE.ESC] = true;
                         //---- エンドボタンを押された
                         if (flg_can_input)
                         {

@@ -31,8 +31,8 @@ namespace renvinix {
 			// Right click and Shift both move state 1 to 19 with the same SE95 cue; setting the
 			// keep flag stops the same hold from firing again on the next call.
 			if (int_sub_state == 1) {//プレイ画面の操作：メニュー開く
-				if (flg_click[1] & !flg_clickkeep[1]) {//右クリックで入力
-					flg_clickkeep[1] = true;
+				if (flg_click[(int)en_MOUSE_STATE.RIGHT] & !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {//右クリックで入力
+					flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 					int_sub_state = 19;
 					PlaySound(1, GetFileElementNum(str_use_se, "SE95"));
 				}//フラグ：右クリック
@@ -178,8 +178,8 @@ namespace renvinix {
 				}
 				// Only one of the following inputs acts per call, in priority order from right
 				// click through to the arrow keys.
-				if (flg_click[1] & !flg_clickkeep[1]) {//右クリックで入力
-					flg_clickkeep[1] = true;
+				if (flg_click[(int)en_MOUSE_STATE.RIGHT] & !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {//右クリックで入力
+					flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 					int_sub_state = 19;
 					PlaySound(1, GetFileElementNum(str_use_se, "SE95"));
 				}//フラグ：右クリック
@@ -199,8 +199,8 @@ namespace renvinix {
 						else flg_special = true;
 						PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
 					}//フラグ：デバッグ状態
-				} else if (flg_click[0] & !flg_clickkeep[0]) {//左クリックで入力
-					flg_clickkeep[0] = true;
+				} else if (flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {//左クリックで入力
+					flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 					InputPlayMenu_LeftClick();
 				}//フラグ：左クリック
 				else if (flg_keys[(int)DX.MyKey.ENT] & !flg_keyskeep[(int)DX.MyKey.ENT]) {//エンターキーで決定
@@ -373,8 +373,8 @@ namespace renvinix {
 				// Right click or Shift here reopens state 1 with SE94 and records 19 in
 				// int_sub_state_keep. That value is not -1, so a later result of 1 from the dialog
 				// returns to state 2.
-				if (flg_click[1] & !flg_clickkeep[1]) {//右クリックで入力
-					flg_clickkeep[1] = true;
+				if (flg_click[(int)en_MOUSE_STATE.RIGHT] & !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {//右クリックで入力
+					flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 					int_sub_state_keep = int_sub_state;
 					int_sub_state = 1;
 					PlaySound(1, GetFileElementNum(str_use_se, "SE94"));
@@ -462,11 +462,11 @@ namespace renvinix {
 						flg_mov_scr_bar_auto = true;
 					}//ドラッグ中か
 
-					// The bar and arc branches do not check flg_clickkeep[0], so they act on every
+					// The bar and arc branches do not check flg_clickkeep[(int)en_MOUSE_STATE.LEFT], so they act on every
 					// call while the button is held; the arrow branches need a fresh press.
-					if (flg_click[0]) {
+					if (flg_click[(int)en_MOUSE_STATE.LEFT]) {
 						if (flg_sel_scr_bar) {
-							flg_clickkeep[0] = true;
+							flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 							flg_drag_scr_bar = true;
 							flg_mov_scr_bar = true;
 							int int_tmp_int2;
@@ -479,12 +479,12 @@ namespace renvinix {
 							int_scr_draw_bar_move_y = int_tmp_int2 - INT_SCR_BAR3_TEX_H / 2;
 							ScrollPos_BAR_AlreadyRead();
 						} else if (flg_sel_scr_arc & !flg_sel_scr_arrow_up & !flg_sel_scr_arrow_down) {
-							flg_clickkeep[0] = true;
+							flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 							flg_mov_scr_bar_auto = true;
 							flg_mov_scr_bar = true;
 							ScrollPos_BAR_AlreadyRead();
-						} else if (flg_sel_scr_arrow_up & !flg_clickkeep[0]) {
-							flg_clickkeep[0] = true;
+						} else if (flg_sel_scr_arrow_up & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+							flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 							// Stepping above page 0 clamps to 0. The first time, it also opens the
 							// notice in state 22, with 21 recorded in int_sub_state_keep.
 							int_transit_page--;
@@ -511,8 +511,8 @@ namespace renvinix {
 							flg_mov_scr_bar = true;
 							flg_wheel_scr_bar = true;
 							ScrollRate(int_scr_draw_pos_rate_change, 0);
-						} else if (flg_sel_scr_arrow_down & !flg_clickkeep[0]) {
-							flg_clickkeep[0] = true;
+						} else if (flg_sel_scr_arrow_down & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
+							flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 							int_transit_page++;
 							// Stepping past the last page clamps to the final index and closes the
 							// view by switching to state 29.
@@ -536,12 +536,12 @@ namespace renvinix {
 							flg_mov_scr_bar = true;
 							flg_wheel_scr_bar = true;
 							ScrollRate(int_scr_draw_pos_rate_change, 0);
-						} else if (!flg_clickkeep[0]) {
+						} else if (!flg_clickkeep[(int)en_MOUSE_STATE.LEFT]) {
 							int_sub_state = 29;
 						}
-					} else if (flg_click[1] & !flg_clickkeep[1]) {
+					} else if (flg_click[(int)en_MOUSE_STATE.RIGHT] & !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]) {
 						// Right click, Shift and Enter each close the view the same way.
-						flg_clickkeep[1] = true;
+						flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 						int_sub_state = 29;
 					} else if (flg_keys[(int)DX.MyKey.SHIFT] & !flg_keyskeep[(int)DX.MyKey.SHIFT]) {
 						flg_keyskeep[(int)DX.MyKey.SHIFT] = true;

@@ -904,8 +904,8 @@ namespace renvinix
 			// Acts on a fresh left press only. The else-if chain lets one input event act per
 			// call, in this order: left click, Return, right click, Escape, up, down, left, right.
 			// Nothing in this method clears a keep flag.
-			if(flg_click[0] & !flg_clickkeep[0]){
-				flg_clickkeep[0] = true;
+			if(flg_click[(int)en_MOUSE_STATE.LEFT] & !flg_clickkeep[(int)en_MOUSE_STATE.LEFT]){
+				flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 				// Tests what the hover pass selected in a fixed priority: screen option, BGM mark,
 				// SE mark, text speed mark, auto speed mark, skip option, then the buttons.
 				if(str_sel_config_screen != ""){
@@ -1086,11 +1086,11 @@ namespace renvinix
 					int_state = 298;
 				}
 
-			} else if(flg_keys[13] & !flg_keyskeep[13]){	// vk_return
+			} else if(flg_keys[(int)en_KEY_STATE.ENTER] & !flg_keyskeep[(int)en_KEY_STATE.ENTER]){	// vk_return
 				// Return repeats the left-click actions case for case, so it confirms whatever the
 				// pointer is on after the arrow keys have moved it. A change to one of these two
 				// blocks needs the same change in the other.
-				flg_keyskeep[13] = true;
+				flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
 				if(str_sel_config_screen != ""){
 					PlaySound(1, renvinix.Program.GetFileElementNum(str_use_se,"SE93"));
 					if(str_sel_config_screen == "full"){
@@ -1226,9 +1226,9 @@ namespace renvinix
 					int_state = 298;
 				}
 
-			} else if(flg_click[1] & !flg_clickkeep[1]){
+			} else if(flg_click[(int)en_MOUSE_STATE.RIGHT] & !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT]){
 				// 右クリック（中クリックは使わない）
-				flg_clickkeep[1] = true;
+				flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 				// Right click ignores the hover state and writes the same int_state value as the
 				// first button.
 				PlaySound(1, renvinix.Program.GetFileElementNum(str_use_se,"SE91"));
@@ -1241,12 +1241,12 @@ namespace renvinix
 				PlaySound(1, renvinix.Program.GetFileElementNum(str_use_se,"SE91"));
 				int_state = 285;
 
-			} else if(flg_keys[38] & !flg_keyskeep[38]){	//vk_up
+			} else if(flg_keys[(int)en_KEY_STATE.UP] & !flg_keyskeep[(int)en_KEY_STATE.UP]){	//vk_up
 				// Up moves the pointer to the previous item in the row order. The order is screen
 				// options 1 to 3, skip options 1 and 2, BGM, SE, text speed, auto speed, then the
 				// buttons. Up from option 1 of the screen row, or with nothing selected, goes to
 				// the first button.
-				flg_keyskeep[38] = true;
+				flg_keyskeep[(int)en_KEY_STATE.UP] = true;
 					int int_mouse_posx_tmp = int_mouse_posx;
 					int int_mouse_posy_tmp = int_mouse_posy;
 					// Volume and speed targets are indexed by the current setting, through
@@ -1305,10 +1305,10 @@ namespace renvinix
 					// changes in this branch; the new item is picked up by the hover pass.
 					renvinix.Program.MoveMouseCursor(int_mouse_posx_tmp, int_mouse_posy_tmp, DX.dbl_zoom);
 
-			} else if(flg_keys[40] & !flg_keyskeep[40]){	//vk_down
+			} else if(flg_keys[(int)en_KEY_STATE.DOWN] & !flg_keyskeep[(int)en_KEY_STATE.DOWN]){	//vk_down
 				// Down is the reverse order. Auto speed goes to the first button, and the buttons
 				// or an empty selection go to screen option 1.
-				flg_keyskeep[40] = true;
+				flg_keyskeep[(int)en_KEY_STATE.DOWN] = true;
 
 				int int_mouse_posx_tmp = int_mouse_posx;
 				int int_mouse_posy_tmp = int_mouse_posy;
@@ -1364,10 +1364,10 @@ namespace renvinix
 				}
 				renvinix.Program.MoveMouseCursor(int_mouse_posx_tmp, int_mouse_posy_tmp, DX.dbl_zoom);
 
-			} else if(flg_keys[37] & !flg_keyskeep[37]){	// vk_left
+			} else if(flg_keys[(int)en_KEY_STATE.LEFT] & !flg_keyskeep[(int)en_KEY_STATE.LEFT]){	// vk_left
 				// Left acts only in the volume or speed row or on a button; anywhere else
 				// flg_proc_sub is set and the pointer stays where it is.
-				flg_keyskeep[37] = true;
+				flg_keyskeep[(int)en_KEY_STATE.LEFT] = true;
 				bool flg_proc_sub = false;
 				int int_mouse_posx_tmp = int_mouse_posx;
 				int int_mouse_posy_tmp = int_mouse_posy;
@@ -1426,9 +1426,9 @@ namespace renvinix
 				// The pointer moves only when a target was chosen above.
 				if(!flg_proc_sub){ renvinix.Program.MoveMouseCursor(int_mouse_posx_tmp, int_mouse_posy_tmp, DX.dbl_zoom); }
 
-			} else if(flg_keys[39] & !flg_keyskeep[39]){	// vk_right
+			} else if(flg_keys[(int)en_KEY_STATE.RIGHT] & !flg_keyskeep[(int)en_KEY_STATE.RIGHT]){	// vk_right
 				// Right mirrors left: it steps one mark up and wraps past the last mark to 0.
-				flg_keyskeep[39] = true;
+				flg_keyskeep[(int)en_KEY_STATE.RIGHT] = true;
 				bool flg_proc_sub = false;
 				int int_mouse_posx_tmp = int_mouse_posx;
 				int int_mouse_posy_tmp = int_mouse_posy;

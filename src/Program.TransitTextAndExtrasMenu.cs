@@ -392,12 +392,12 @@ namespace renvinix
             }
 
             // 入力取得
-            if (flg_click[0] == true & flg_clickkeep[0] == false)
+            if (flg_click[(int)en_MOUSE_STATE.LEFT] == true & flg_clickkeep[(int)en_MOUSE_STATE.LEFT] == false)
             {
                 // The keep flag makes a held button act only once until it is cleared. Only the
                 // first true branch of this chain runs per call, so a left click takes precedence
                 // over every key.
-                flg_clickkeep[0] = true;
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 
                 // The selection picks the next state: bgi → 406, bgm → 408, tips → 410, back →
                 // 419. With nothing selected, no sound plays and int_state is unchanged, but the
@@ -417,10 +417,10 @@ namespace renvinix
                             int_state = 419; // 音声メニュー終了
                     }
             }
-            else if (flg_keys[13] == true & flg_keyskeep[13] == false)
+            else if (flg_keys[(int)en_KEY_STATE.ENTER] == true & flg_keyskeep[(int)en_KEY_STATE.ENTER] == false)
             {
                 // Key index 13 repeats the click handling exactly.
-                flg_keyskeep[13] = true;
+                flg_keyskeep[(int)en_KEY_STATE.ENTER] = true;
 
                 for (int ss = 0; ss < STR_SP_TOP_MENU.Length; ss++)
                     if (str_sel_sp_top_menu == STR_SP_TOP_MENU[ss])
@@ -437,11 +437,11 @@ namespace renvinix
                             int_state = 419; // 音声メニュー終了
                     }
             }
-            else if (flg_click[1] == true & flg_clickkeep[1] == false)
+            else if (flg_click[(int)en_MOUSE_STATE.RIGHT] == true & flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] == false)
             {
                 // A right click, like key index 16 below, cancels straight to state 419 whatever
                 // is selected.
-                flg_clickkeep[1] = true;
+                flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
                 PlaySound(1, GetFileElementNum(str_use_se, "SE92")); // （"音声メニューキャンセル効果音"）
                 int_state = 419; // 音声メニュー終了
             }
@@ -451,9 +451,9 @@ namespace renvinix
                 PlaySound(1, GetFileElementNum(str_use_se, "SE92")); // （"音声メニューキャンセル効果音"）
                 int_state = 419; // 音声メニュー終了
             }
-            else if (flg_keys[38] == true & flg_keyskeep[38] == false) // [上方向]
+            else if (flg_keys[(int)en_KEY_STATE.UP] == true & flg_keyskeep[(int)en_KEY_STATE.UP] == false) // [上方向]
             {
-                flg_keyskeep[38] = true;
+                flg_keyskeep[(int)en_KEY_STATE.UP] = true;
 
                 // Up moves to the previous item, wrapping from index 0 to the last. With no
                 // selection, it targets item 3. The selection itself changes later, through the
@@ -474,9 +474,9 @@ namespace renvinix
 
                 MoveMouseCursor(mx, my, DX.dbl_zoom);
             }
-            else if (flg_keys[40] == true & flg_keyskeep[40] == false) // [下方向]
+            else if (flg_keys[(int)en_KEY_STATE.DOWN] == true & flg_keyskeep[(int)en_KEY_STATE.DOWN] == false) // [下方向]
             {
-                flg_keyskeep[40] = true;
+                flg_keyskeep[(int)en_KEY_STATE.DOWN] = true;
 
                 // Down moves to the next item, wrapping from the last back to 0. With no
                 // selection, it targets item 0.
@@ -496,9 +496,9 @@ namespace renvinix
 
                 MoveMouseCursor(mx, my, DX.dbl_zoom);
             }
-            else if (flg_keys[37] == true & flg_keyskeep[37] == false) // [左方向]
+            else if (flg_keys[(int)en_KEY_STATE.LEFT] == true & flg_keyskeep[(int)en_KEY_STATE.LEFT] == false) // [左方向]
             {
-                flg_keyskeep[37] = true;
+                flg_keyskeep[(int)en_KEY_STATE.LEFT] = true;
 
                 // Left uses a fixed map: items 0 and 1 → 2, item 2 → 0, item 3 stays on 3, and no
                 // selection → 2. This hard-codes at least four menu entries.
@@ -528,9 +528,9 @@ namespace renvinix
 
                 MoveMouseCursor(mx, my, DX.dbl_zoom);
             }
-            else if (flg_keys[39] == true & flg_keyskeep[39] == false) // [右方向]
+            else if (flg_keys[(int)en_KEY_STATE.RIGHT] == true & flg_keyskeep[(int)en_KEY_STATE.RIGHT] == false) // [右方向]
             {
-                flg_keyskeep[39] = true;
+                flg_keyskeep[(int)en_KEY_STATE.RIGHT] = true;
 
                 // Right uses exactly the same map as left, so both keys move the cursor to the
                 // same item.

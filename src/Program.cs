@@ -419,12 +419,12 @@ namespace renvinix
                     Cursor.Position = MainForm.PointToScreen(new Point(m_int_title_menu_xy[0][0], m_int_title_menu_xy[0][1]));
                 }
             }
-            else if (flg_click[0] && !flg_clickkeep[0])//Mouse左ボタン
+            else if (flg_click[(int)en_MOUSE_STATE.LEFT] && !flg_clickkeep[(int)en_MOUSE_STATE.LEFT])//Mouse左ボタン
             {
                 // Left click and Enter share one mapping. With nothing hovered, the press is
                 // latched and dropped without sound, so it will not fire later even if the pointer
                 // then moves onto an entry.
-                flg_clickkeep[0] = true;
+                flg_clickkeep[(int)en_MOUSE_STATE.LEFT] = true;
 
                 if (str_sel_title_menu != "")
                 {
@@ -494,11 +494,11 @@ namespace renvinix
                     }
                 }
             }
-            else if (flg_click[1] && !flg_clickkeep[1])//Mouse右ボタン
+            else if (flg_click[(int)en_MOUSE_STATE.RIGHT] && !flg_clickkeep[(int)en_MOUSE_STATE.RIGHT])//Mouse右ボタン
             {
                 // Right click changes the unlock flags only when flg_debug is set; otherwise it is
                 // just latched and ignored.
-                flg_clickkeep[1] = true;
+                flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 
                 if (flg_debug)
                 {
