@@ -156,7 +156,7 @@ namespace renvinix
 			//CCC
 			int str_size = str_cha_num.Length + prv_cha_num;
 			for(int i=0;i<str_cha_num1.Length;i++)
-				if(str_cha_num1[i]!="")str_size = Math.Max(str_size, (int)System.Convert.ToInt16(str_cha_num1[i]));
+				if(str_cha_num1[i]!="")str_size = Math.Max(str_size, System.Convert.ToInt16(str_cha_num1[i]));
 			
 			// One temporary entry per parsed character plus one per carried character, or more
 			// if a numbered slot is higher; for example, 2 parsed and 1 carried gives 3 entries.
