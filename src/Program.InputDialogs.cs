@@ -235,7 +235,7 @@ namespace renvinix {
                 flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
                 r = 3;
             }
-            // Ctrlキー
+            // Shiftキー
             else if (flg_keys[16] && !flg_keyskeep[16]) {
                 flg_keyskeep[16] = true;
                 r = 4;
@@ -316,7 +316,7 @@ namespace renvinix {
                 str_sel_mes = "";
                 r = 1;
             }
-            // Ctrlキー
+            // Shiftキー
             else if (flg_keys[16] && !flg_keyskeep[16]) {
                 flg_keyskeep[16] = true;
                 // SE再生

@@ -434,7 +434,7 @@ namespace renvinix {
 				flg_clickkeep[(int)en_MOUSE_STATE.RIGHT] = true;
 				PlaySound(1, GetFileElementNum(str_use_se, "SE91"));
 				int_state = 459;
-			//escキー
+			//shiftキー
 			} else if(flg_keys[16] && !flg_keyskeep[16]) {
 				flg_keyskeep[16] = true;
 				PlaySound(1, GetFileElementNum(str_use_se, "SE91"));

@@ -1235,9 +1235,9 @@ namespace renvinix
 				int_state = 285;
 
 			} else if(flg_keys[16] & !flg_keyskeep[16]){
-				// ESC
+				// Shift
 				flg_keyskeep[16] = true;
-				// Escape does the same as right click.
+				// Shift does the same as right click.
 				PlaySound(1, renvinix.Program.GetFileElementNum(str_use_se,"SE91"));
 				int_state = 285;
 
