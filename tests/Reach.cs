@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
+using Microsoft.DirectX.AudioVideoPlayback;
+using NUnit.Framework;
 using renvinix;
 
 namespace Tests
@@ -17,6 +19,19 @@ namespace Tests
 			foreach (MethodInfo m in typeof(Program).GetMethods(ANY))
 				if (m.Name == name && m.GetParameters().Length == args.Length) return m.Invoke(null, args);
 			throw new MissingMethodException("Program", name);
+		}
+
+		// The window, DX and tables as the program makes them, at the 1280 x 720 scale, with the
+		// menu sounds loaded from the game's own (blank) files.
+		public static void StartProgram()
+		{
+			Call("InitializeVariable");
+			object dx = Get("DX");
+			dx.GetType().GetField("dbl_zoom").SetValue(dx, 1.0);
+			Audio[] se = new Audio[((string[])Get("str_use_se")).Length];
+			for (int i = 0; i < se.Length; i++)
+				se[i] = new Audio(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/se/e000.dat"));
+			dx.GetType().GetField("se").SetValue(dx, se);
 		}
 
 		public static void Set(string name, object value)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Microsoft.DirectX.AudioVideoPlayback;
 using NUnit.Framework;
 using renvinix;
 using static Tests.Reach;
@@ -52,13 +51,7 @@ namespace Tests
 		[Test]
 		public void AClickOnTheSpeedRowAfterASkipOptionKeepsTheSkipMode()
 		{
-			Call("InitializeVariable");
-			object dx = Get("DX");
-			dx.GetType().GetField("dbl_zoom").SetValue(dx, 1.0);
-			Audio[] se = new Audio[((string[])Get("str_use_se")).Length];
-			for (int i = 0; i < se.Length; i++)
-				se[i] = new Audio(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/se/e000.dat"));
-			dx.GetType().GetField("se").SetValue(dx, se);
+			StartProgram();
 			Set("flg_skip_all", false);
 			Program.int_mouse_posx = 700;
 			Program.int_mouse_posy = 200;

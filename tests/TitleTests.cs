@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Microsoft.DirectX.AudioVideoPlayback;
 using NUnit.Framework;
 using renvinix;
 using static Tests.Reach;
@@ -10,18 +9,10 @@ namespace Tests
 {
 	public class TitleTests
 	{
-		// The window, DX and tables as the program makes them, at the 1280 x 720 scale, with the
-		// menu sounds loaded from the game's own (blank) files.
 		[OneTimeSetUp]
-		public void StartProgram()
+		public void Start()
 		{
-			Call("InitializeVariable");
-			object dx = typeof(Program).GetField("DX", ANY).GetValue(null);
-			dx.GetType().GetField("dbl_zoom").SetValue(dx, 1.0);
-			Audio[] se = new Audio[((string[])typeof(Program).GetField("str_use_se", ANY).GetValue(null)).Length];
-			for (int i = 0; i < se.Length; i++)
-				se[i] = new Audio(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../objects/se/e000.dat"));
-			dx.GetType().GetField("se").SetValue(dx, se);
+			StartProgram();
 		}
 
 		static void ClickAt(int x, int y)
